@@ -23,7 +23,7 @@ internal class BasicGameWithHuman : Game
 	Start()
 	{
 		topPC = new PlayerController(true, new AI(this.topCharacter, true));
-		botPC = new HumanPC(false, this.isSuperHuman);
+		botPC = new HumanPC(false, new AI(this.isSuperHuman ? (Character)TennisLib.SuperHuman() : TennisLib.Human(), false));
 
 		TennisLib.GameManager().LogAI("intro", "On top " + topPC.ai + " (level " + topPC.ai.character.Level() + ") has hit speed " + topPC.ai.character.GetStats().maxHitSpeed + " and on bottom " + botPC.ai + " (level " + botPC.ai.character.Level() + ") has hit speed " + botPC.ai.character.GetStats().maxHitSpeed);
 

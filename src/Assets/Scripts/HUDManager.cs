@@ -105,7 +105,7 @@ public class HUDManager : MonoBehaviour {
       if (state == NetState.Approaching) {
         buttonToNet.SetActive(false);      
         buttonFromNet.SetActive(true);      
-      } else if (state == NetState.Off) {
+      } else if (state == NetState.Normal) {
         buttonToNet.SetActive(true);      
         buttonFromNet.SetActive(false);      
       }

@@ -138,7 +138,7 @@ public class Location {
       retval = buffer;
     }
 
-    if (!Bridge.IsLocationUnlocked(this.code)) {
+    if (!this.IsATournament() && !Bridge.IsLocationUnlocked(this.code)) {
       // Remove "Play %firstName%"
       foreach (Action action in retval) {
         if (action.isMatch) {

@@ -28,7 +28,7 @@ public class MoneyScript : MonoBehaviour {
     Rally rally = TennisLib.GameManager().GetRally();
     if (rally != null) {
       Hit hit = rally.LastHit();
-      if (hit != null && hit.byWho == Who.Human) {
+      if (hit != null && hit.byWho == Who.Bottom) {
         moneyManager.Collected(true);
       } else {
         moneyManager.Collected(false);

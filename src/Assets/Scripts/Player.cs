@@ -109,7 +109,7 @@ public class Player : MonoBehaviour
             return;
         }
         
-        if (who == Who.Bot) {
+        if (who == Who.Bottom) {
             CheckHitZoneBox();
         }
         
@@ -175,7 +175,7 @@ public class Player : MonoBehaviour
     // currently uses time settings for controlling swing frame
     public void UpdateSwing2()
     {
-		if (who == Who.Bot) {
+		if (who == Who.Bottom) {
 			return;
 		}
     	if (!shouldSwing) {
@@ -282,7 +282,7 @@ public class Player : MonoBehaviour
             else {
                 greatjob = true;
             }
-            if (greatjob && who == Who.Bot) {
+            if (greatjob && who == Who.Bottom) {
                 TennisLib.CameraScript().playerIsInBigHurry = true;
                 TennisLib.CameraScript().panRight = transform.position.x < targetAbs.x;
             }
@@ -523,7 +523,7 @@ public class Player : MonoBehaviour
     }
     
     public float MaxReach() {
-        if (who == Who.Bot) { return 1f; }
+        if (who == Who.Bottom) { return 1f; }
         return maxReach;
     }
 

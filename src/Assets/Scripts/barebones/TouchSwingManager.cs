@@ -425,7 +425,7 @@ public class TouchSwingManager : MonoBehaviour
         }
 
         aimPoint = TrigLib.HitRangeAdjustment(stats.maxHitSpeed, aimPoint);
-        Hit hit = new Hit(aimPoint, Who.Bottom, isServe, kickSpeed, stats.maxAngle, stats.extraNetClearance, numFingersForShotType == 2 ? ShotType.Lob : ShotType.Normal, nextHitIsFireball);
+        Hit hit = new Hit(aimPoint, Who.Bottom, isServe, kickSpeed, stats.maxAngle, stats.extraNetClearance, numFingersForShotType == 2 ? ShotType.Lob : ShotType.Regular, nextHitIsFireball);
         TennisLib.Ball().PerformHit(hit);
 
         return hit;

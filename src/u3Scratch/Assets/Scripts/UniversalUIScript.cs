@@ -72,7 +72,7 @@ public class UniversalUIScript : MonoBehaviour {
 	
 	
 	// Swipe Upgrade Menu
-	public SwipeObj SwipeObjUpgradeMenu;
+	public objSwipe SwipeObjUpgradeMenu;
 	
 	//Opponents
 	public GameObject Diego;
@@ -381,6 +381,8 @@ public class UniversalUIScript : MonoBehaviour {
 		finalResultPanel.SetActive(true);
 		humanWin = didHumanWin;
 		PaintMenuAtLocation(loc.code);
+		StartCoroutine(addExperience());
+		callAds();
 	}
 	
 	List<string> availableCharacters(string locCode) {

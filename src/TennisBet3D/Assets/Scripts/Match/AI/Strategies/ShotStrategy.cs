@@ -1,20 +1,5 @@
 using UnityEngine;
 
-public class ShotStrategy 
-{
-	public virtual Shot GenerateShot(Stats stats, PlayerController otherPC){return new Shot();} 
-	
-	public virtual void ResetAfterRally(){}
-	protected CourtX RandomCourtX()
-	{
-		int coinFlip = Random.Range(0, 2);  
-		CourtX sideToChooseFrom = coinFlip == 0 ? CourtX.Left : CourtX.Right;
-		return sideToChooseFrom;
-	}
-	public virtual int SuggestedNumInARow(){return 1000;}
-	
-}
-
 internal class DeepCornerShortAttack : ShotStrategy
 {
 	
@@ -77,6 +62,6 @@ internal class Serve : ShotStrategy
 	public override Shot GenerateShot(Stats stats, PlayerController otherPC)
 	{
 		bool serveWide = TennisLib.GameManager().GetGame().IsDeuceServingSide();
-		return new Shot(serveWide ? CourtX.Wide : CourtX.T, CourtDepth.Serve, ShotType.Regular);
+		return new Shot(serveWide ? CourtX.ServeLeft : CourtX.ServeRight, CourtDepth.Serve, ShotType.Regular);
 	}
 }
