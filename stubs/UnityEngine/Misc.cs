@@ -149,19 +149,22 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
+	// Audio and animations play a blank placeholder clip of one second.
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
+		float playedAt = float.NegativeInfinity;
+		public bool isPlaying { get { return Time.time - playedAt < 1f; } }
+		public bool Play() { playedAt = Time.time; return true; }
+		public void Stop() { playedAt = float.NegativeInfinity; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		float playedAt = float.NegativeInfinity;
+		public bool isPlaying { get { return Time.time - playedAt < 1f; } }
+		public void Play() { playedAt = Time.time; }
+		public void Stop() { playedAt = float.NegativeInfinity; }
 	}
 
 	public class GUIText : Behaviour { public string text { get; set; } = ""; }
