@@ -116,7 +116,7 @@ class TrigLib
     {
         float theta = (40 * (float) Math.PI) / 180;
 
-        float v = x / Mathf.Cos(theta) * Mathf.Sqrt(g / ((2 * x) * Mathf.Tan(theta) - y));
+        float v = x / Mathf.Cos(theta) * Mathf.Sqrt(g / ((2 * x) * Mathf.Tan(theta) - 2 * y));
 
         return MakeVelocityRaw2D(theta, v);
     }

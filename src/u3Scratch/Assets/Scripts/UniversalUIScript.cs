@@ -740,6 +740,7 @@ public class UniversalUIScript : MonoBehaviour {
 	
 	//Place Unlock
 	void buyPark() {
+		bucks = Bridge.CurrencyCount();
 		if(bucks<5) {
 			notEnoughBucksLocation();
 		} else {	
@@ -750,6 +751,7 @@ public class UniversalUIScript : MonoBehaviour {
 	}
 
 	void buyClub() {
+		bucks = Bridge.CurrencyCount();
 		if(bucks<5) {
 			notEnoughBucksLocation();
 		} else {
@@ -760,6 +762,7 @@ public class UniversalUIScript : MonoBehaviour {
 	}
 	
 	void buyRome() { 
+		bucks = Bridge.CurrencyCount();
 		if(bucks<10) {
 			notEnoughBucksLocation();
 		} else {
@@ -770,6 +773,7 @@ public class UniversalUIScript : MonoBehaviour {
 	}
 	
 	void buyTokyo() { 
+		bucks = Bridge.CurrencyCount();
 		if(bucks<15) {
 			notEnoughBucksLocation();
 		} else {
@@ -780,6 +784,7 @@ public class UniversalUIScript : MonoBehaviour {
 	}
 	
 	void buyAlps() {
+		bucks = Bridge.CurrencyCount();
 		if(bucks<20) {
 			notEnoughBucksLocation();
 		} else {
