@@ -19,7 +19,7 @@ public static class TennisScene
 	{
 		objects.Clear();
 		// first, so that it hears of a loaded level before the game's behaviours do
-		SceneLoader loader = Make("SceneLoader", null, Vector3.zero).AddComponent<SceneLoader>();
+		Make("SceneLoader", null, Vector3.zero).AddComponent<SceneLoader>();
 
 		// The game camera first: its HUDManager starts before GameManager, which resets the HUD.
 		GameObject cam = Make("Main Camera", null, new Vector3(0f, 3.5f, -17.2f));
@@ -154,12 +154,11 @@ public static class TennisScene
 		moneyScript.sparkles1 = Make("sparkles1", money, Vector3.zero).AddComponent<ParticleSystem>();
 		moneyScript.sparkles2 = Make("sparkles2", money, Vector3.zero).AddComponent<ParticleSystem>();
 
-		loader.universalUI = BuildUniversalUI();
 	}
 
-	// The UI of the levels (menus, world map, shop, summary): built waiting, inactive; SceneLoader brings it in
-	// when the game loads its first level (its Awake needs the world that GameManager.Start sets up).
-	static GameObject BuildUniversalUI()
+	// The UI of the levels (menus, world map, shop, summary), as each level holds it: SceneLoader brings a fresh one
+	// in with every level the game loads (its Awake needs the world that GameManager.Start sets up).
+	internal static GameObject BuildUniversalUI()
 	{
 		GameObject root = Make("UI Root (2D)", null, Vector3.zero);
 		root.SetActive(false);
@@ -292,16 +291,16 @@ public static class TennisScene
 }
 
 // Stands in for Unity's loading of a level's objects: each level the game loads ("UniversalUI", the courts)
-// holds the "UI Root (2D)", which every level load looks up. It comes in with the first level loaded (waking
-// before the level's OnLevelWasLoaded reaches the game) and stays.
+// holds its own "UI Root (2D)", which every level load looks up. The level's UI wakes before the level's
+// OnLevelWasLoaded reaches the game, and goes with the next level.
 public class SceneLoader : MonoBehaviour
 {
-	public GameObject universalUI;
+	GameObject universalUI;
 
 	void OnLevelWasLoaded(int level)
 	{
-		if (!universalUI.activeSelf) {
-			universalUI.SetActive(true);
-		}
+		Destroy(universalUI);
+		universalUI = TennisScene.BuildUniversalUI();
+		universalUI.SetActive(true);
 	}
 }

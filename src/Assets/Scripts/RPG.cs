@@ -185,6 +185,8 @@ public class RPG {
 	}
 
 	public void StartUpMatch() {
+		// the opponent may come from the UI's own pick: a stored match resumes against it
+		Persist.Meet(this.currentCharacter, this.currentLocation);
 		Persist.SetHasStartedAGame();
 		Persist.PlayedAMatch();
 		Bridge.ShowGetReadyPopup();
