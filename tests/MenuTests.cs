@@ -48,6 +48,7 @@ public class MenuTests
 			Assert.True(ui.apartmentPanel.activeSelf);
 			Assert.False(ui.courtPanel.activeSelf);
 			g.Run("send GameManager RPGLocationPanelTap urban", "frames 2");
+			ui = UI();
 			Assert.True(ui.courtPanel.activeSelf && ui.urban.activeSelf);
 			Assert.Equal("City Court", ui.uiLocation.text);
 			Assert.Equal("Play Diego", ui.playEnemy.text);
