@@ -2,13 +2,12 @@
 // from the camera's transform, vertical field of view and Screen's aspect. Nothing is drawn.
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
+		public float fieldOfView { get; } = 60f;
+		public float nearClipPlane { get; } = 0.3f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public int cullingMask { get; set; } = -1;
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;

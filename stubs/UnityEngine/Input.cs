@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
 		public float deltaTime { get; internal set; }
 		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
@@ -19,7 +18,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly List<Touch> queued = new List<Touch>();
-		static readonly Dictionary<int, KeyValuePair<Vector2, float>> lastSeen = new Dictionary<int, KeyValuePair<Vector2, float>>();
+		static readonly Dictionary<int, float> lastSeen = new Dictionary<int, float>();
 		static Touch[] current = new Touch[0];
 
 		public static bool multiTouchEnabled { get; set; } = true;
@@ -38,17 +37,14 @@ namespace UnityEngine
 			queued.Add(new Touch { fingerId = fingerId, phase = phase, position = position, tapCount = 1 });
 		}
 
-		// The queued touches become this frame's; deltas are against the finger's previous touch.
+		// The queued touches become this frame's; deltaTime is against the finger's previous touch.
 		internal static void BeginFrame()
 		{
 			float now = Time.unscaledTime;
 			for (int i = 0; i < queued.Count; i++) {
 				Touch t = queued[i];
-				if (t.phase != TouchPhase.Began && lastSeen.TryGetValue(t.fingerId, out var last)) {
-					t.deltaPosition = t.position - last.Key;
-					t.deltaTime = now - last.Value;
-				}
-				lastSeen[t.fingerId] = new KeyValuePair<Vector2, float>(t.position, now);
+				if (t.phase != TouchPhase.Began && lastSeen.TryGetValue(t.fingerId, out float last)) t.deltaTime = now - last;
+				lastSeen[t.fingerId] = now;
 				queued[i] = t;
 			}
 			current = queued.ToArray();

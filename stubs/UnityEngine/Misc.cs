@@ -28,7 +28,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -54,12 +54,9 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value ?? ""; }
 		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
@@ -70,8 +67,8 @@ namespace UnityEngine
 			if (file == null) return;
 			var sb = new StringBuilder();
 			foreach (var p in prefs) {
-				string type = p.Value is int ? "i" : p.Value is float ? "f" : "s";
-				string value = p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture);
+				string type = p.Value is int ? "i" : "s";
+				string value = Convert.ToString(p.Value, CultureInfo.InvariantCulture);
 				sb.Append(type).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
 			File.WriteAllText(file, sb.ToString());
@@ -88,7 +85,6 @@ namespace UnityEngine
 				if (f.Length != 3) continue;
 				string key = Unescape(f[1]), value = Unescape(f[2]);
 				if (f[0] == "i") prefs[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (f[0] == "f") prefs[key] = float.Parse(value, CultureInfo.InvariantCulture);
 				else prefs[key] = value;
 			}
 		}
@@ -109,12 +105,9 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + (message ?? "Null")); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + (message ?? "Null")); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class Gizmos
@@ -125,8 +118,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; }
 		public Color color { get; set; } = Color.white;
 	}
 
@@ -169,10 +160,5 @@ namespace UnityEngine
 
 	public class GUIText : Behaviour { public string text { get; set; } = ""; }
 
-	public class TextAsset : Object
-	{
-		public TextAsset() { }
-		public TextAsset(string text) { this.text = text; }
-		public string text { get; set; } = "";
-	}
+	public class TextAsset : Object { }
 }

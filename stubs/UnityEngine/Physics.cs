@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's physics (UnityEngine): rigidbodies under gravity, box/sphere/mesh colliders
 // as axis-aligned bounds, trigger and collision messages with a bounce, raycasts against collider bounds.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,7 +18,7 @@ namespace UnityEngine
 		public Vector3 velocity { get { return v; } set { v = value; atRest = false; } }
 		public Vector3 angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
+		public bool useGravity { get; } = true;
 		// Kinematic, or lying still on something.
 		public bool IsSleeping() { return isKinematic || atRest; }
 	}
@@ -63,7 +62,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
+		public Vector3 center { get; }
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Bounds WorldBounds() { return Box(center, size); }
 	}
@@ -71,14 +70,14 @@ namespace UnityEngine
 	// Treated as a box (its mesh is not known here), sized like a BoxCollider.
 	public class MeshCollider : Collider
 	{
-		public Vector3 center { get; set; }
+		public Vector3 center { get; }
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Bounds WorldBounds() { return Box(center, size); }
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
+		public Vector3 center { get; }
 		public float radius { get; set; } = 0.5f;
 		internal override bool Sphere(out Vector3 c, out float r)
 		{
@@ -98,14 +97,10 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 	}
@@ -148,7 +143,6 @@ namespace UnityEngine
 			Bounds b = col.bounds;
 			Vector3 o = ray.origin, d = ray.direction, min = b.min, max = b.max;
 			float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
-			int axis = 0;
 			for (int k = 0; k < 3; k++) {
 				if (Mathf.Abs(d[k]) < 1e-9f) {
 					if (o[k] < min[k] || o[k] > max[k]) return false;
@@ -156,13 +150,11 @@ namespace UnityEngine
 				}
 				float t1 = (min[k] - o[k]) / d[k], t2 = (max[k] - o[k]) / d[k];
 				if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-				if (t1 > tNear) { tNear = t1; axis = k; }
+				if (t1 > tNear) tNear = t1;
 				if (t2 < tFar) tFar = t2;
 			}
 			if (tNear > tFar || tNear < 0f || tNear > maxDistance) return false;
-			Vector3 n = Vector3.zero;
-			n[axis] = d[axis] > 0 ? -1f : 1f;
-			hit = new RaycastHit { point = ray.GetPoint(tNear), normal = n, distance = tNear, collider = col };
+			hit = new RaycastHit { distance = tNear, collider = col };
 			return true;
 		}
 
@@ -211,13 +203,12 @@ namespace UnityEngine
 					bool inContact = contacts.Contains(key);
 					if (depth > 0f) {
 						if (!inContact) contacts.Add(key);
-						Vector3 rel = (Dynamic(ra) ? ra.v : Vector3.zero) - (Dynamic(rb) ? rb.v : Vector3.zero);
 						if (!trigger) {
 							Resolve(a, ra, b, rb, n, depth, !inContact);
 							if (Dynamic(ra)) touched.Add(ra);
 							if (Dynamic(rb)) touched.Add(rb);
 						}
-						if (!inContact) Notify(a, ra, b, rb, trigger, rel);
+						if (!inContact) Notify(a, ra, b, rb, trigger);
 					} else if (inContact) {
 						if (depth < -Skin) contacts.Remove(key);
 						else if (!trigger) { if (Dynamic(ra)) touched.Add(ra); if (Dynamic(rb)) touched.Add(rb); }
@@ -294,10 +285,10 @@ namespace UnityEngine
 		}
 
 		// Collision or trigger messages to the behaviours of both objects (and of their rigidbodies' objects).
-		static void Notify(Collider a, Rigidbody ra, Collider b, Rigidbody rb, bool trigger, Vector3 rel)
+		static void Notify(Collider a, Rigidbody ra, Collider b, Rigidbody rb, bool trigger)
 		{
-			object forA = trigger ? b : (object)new Collision { collider = b, rigidbody = rb, relativeVelocity = rel };
-			object forB = trigger ? a : (object)new Collision { collider = a, rigidbody = ra, relativeVelocity = -rel };
+			object forA = trigger ? b : (object)new Collision { collider = b };
+			object forB = trigger ? a : (object)new Collision { collider = a };
 			string msg = trigger ? "OnTriggerEnter" : "OnCollisionEnter";
 			Deliver(a.gameObject, ra, msg, forA);
 			Deliver(b.gameObject, rb, msg, forB);

@@ -261,13 +261,13 @@ namespace UnityEngine
 		internal static void Message(Component c, string name, object arg) { if (c is MonoBehaviour b) Call(b, name, arg, true); }
 
 		// To every behaviour of the object (disabled ones too, as Unity); inactive objects get nothing.
-		internal static void SendMessage(GameObject g, string name, object value, bool hasArg, SendMessageOptions options)
+		internal static void SendMessage(GameObject g, string name, object value, bool hasArg)
 		{
 			if (!g.activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in g.comps.ToArray())
 				if (c is MonoBehaviour b && !b.destroyed && Call(b, name, value, hasArg)) received = true;
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
