@@ -153,7 +153,6 @@ public static class TennisScene
 		moneyScript.rotateAnimation = dollar.AddComponent<Animation>();
 		moneyScript.sparkles1 = Make("sparkles1", money, Vector3.zero).AddComponent<ParticleSystem>();
 		moneyScript.sparkles2 = Make("sparkles2", money, Vector3.zero).AddComponent<ParticleSystem>();
-
 	}
 
 	// The UI of the levels (menus, world map, shop, summary), as each level holds it: SceneLoader brings a fresh one
