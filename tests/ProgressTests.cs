@@ -191,6 +191,10 @@ public class ProgressTests
 			Assert.Equal("How to Play=howtoplay", Show(rpg.LookupLocation("club").Actions()));
 			Persist.SetHasStartedAGame();
 			Assert.Equal("Play %firstName%=*, Apartment=apartment", Show(rpg.LookupLocation("urban").Actions()));
+			// a locked court offers no match, until it is opened
+			Assert.Equal("Apartment=apartment", Show(rpg.LookupLocation("club").Actions()));
+			Bridge.UnlockLocation("club");
+			Assert.Equal("Play %firstName%=*, Apartment=apartment", Show(rpg.LookupLocation("club").Actions()));
 			// level 2 opens City Court's tournament, before the apartment button
 			SetLevel(2);
 			List<Action> urban = rpg.LookupLocation("urban").Actions();

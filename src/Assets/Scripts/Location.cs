@@ -84,7 +84,7 @@ public class Location {
 
   
   public List<Action> Actions() {
-    List<Action> retval = this.actions;
+    List<Action> retval = new List<Action>(this.actions);
     List<Action> buffer = new List<Action>();
 
     Tournament tournament = TennisLib.GameManager().rpg.NextUnfinishedTournamentAt(this.code);
