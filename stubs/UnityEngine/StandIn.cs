@@ -30,6 +30,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			levelIndices.Clear();
 			Time.Reset();
+			Random.SetSeed(0);
 			Input.Reset();
 			Physics.Reset();
 			Screen.width = 480;
@@ -139,7 +140,8 @@ namespace UnityEngine
 
 		internal static void DestroyGameObject(GameObject g)
 		{
-			if (g.activeInHierarchy) ActivationChanged(g, false);   // OnDisable, coroutines stopped
+			foreach (GameObject x in Subtree(g))
+				if (x.activeInHierarchy) ActivationChanged(x, false);   // OnDisable, coroutines stopped
 			foreach (GameObject x in Subtree(g)) {
 				foreach (Component c in x.comps) { c.destroyed = true; components.Remove(c); if (c is MonoBehaviour b) StopCoroutines(b); }
 				x.destroyed = true;
