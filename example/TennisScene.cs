@@ -183,8 +183,10 @@ public static class TennisScene
 		if (found != null) {
 			return found;
 		}
+		objects.RemoveAll(obj => obj == null);   // destroyed: the UI roots of levels gone
 		foreach (GameObject obj in objects) {
-			if (obj != null && (obj.name == nameOrPath || PathOf(obj) == nameOrPath || PathOf(obj).EndsWith("/" + nameOrPath))) {
+			string path = PathOf(obj);
+			if (obj.name == nameOrPath || path == nameOrPath || path.EndsWith("/" + nameOrPath)) {
 				return obj;
 			}
 		}
@@ -298,6 +300,7 @@ public class SceneLoader : MonoBehaviour
 
 	void OnLevelWasLoaded(int level)
 	{
+		System.Console.WriteLine("level loaded: " + Application.loadedLevelName);
 		Destroy(universalUI);
 		universalUI = TennisScene.BuildUniversalUI();
 		universalUI.SetActive(true);
