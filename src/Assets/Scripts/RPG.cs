@@ -119,12 +119,7 @@ public class RPG {
 		}
 		TennisLib.SwitchToMenuCamera();
 		if (TennisLib.IsIOSAdapter()) {
-			RenderedCharacter request = null;
-			if (this.HasCharacters(loc) && this.currentCharacter != null) {
-				request = new RenderedCharacter();
-				request.character = this.currentCharacter;
-				request.says = this.currentCharacterSays;
-			}
+			RenderedCharacter request = this.HasCharacters(loc) ? this.NextCharacterRequest() : null;
 			int fingerIndex = -1;
 			if (this.ShowTutorialFingerToPark()) {
 				List<Action> actions = loc.Actions();
@@ -141,6 +136,17 @@ public class RPG {
 		} else if (loc.code == "urban") {
 			TennisLib.UIAdapter().PaintMenuAtCityCourt();
 		}
+	}
+
+	// the next opponent and what he says, for the iOS UI
+	private RenderedCharacter NextCharacterRequest() {
+		if (this.currentCharacter == null) {
+			return null;
+		}
+		RenderedCharacter request = new RenderedCharacter();
+		request.character = this.currentCharacter;
+		request.says = this.currentCharacterSays;
+		return request;
 	}
 
 	private bool HasCharacters(Location loc) {
@@ -244,13 +250,7 @@ public class RPG {
 
 		TennisLib.SwitchToMenuCamera();
 		if (TennisLib.IsIOSAdapter()) {
-			RenderedCharacter request = null;
-			if (this.currentCharacter != null) {
-				request = new RenderedCharacter();
-				request.character = this.currentCharacter;
-				request.says = this.currentCharacterSays;
-			}
-			((IOSAdapter)TennisLib.UIAdapter()).PaintUI(this.currentLocation, levelBefore, xpBefore, addedXP, xpToLevelUp, didHumanWin, summary, request, bucksAwarded, this.currentLocation.stackLevel, -1, false, false, finalTournament, null);
+			((IOSAdapter)TennisLib.UIAdapter()).PaintUI(this.currentLocation, levelBefore, xpBefore, addedXP, xpToLevelUp, didHumanWin, summary, this.NextCharacterRequest(), bucksAwarded, this.currentLocation.stackLevel, -1, false, false, finalTournament, null);
 		} else {
 			Location home = this.currentLocation.IsATournament() ? ((Tournament)this.currentLocation).location : this.currentLocation;
 			TennisLib.UIAdapter().PaintCourtLocationSummary(home, didHumanWin, summary, levelBefore, xpBefore, addedXP, xpToLevelUp);

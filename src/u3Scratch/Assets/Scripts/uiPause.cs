@@ -16,8 +16,7 @@ public class uiPause : MonoBehaviour {
 	
 	// Quit button: leaves the match and goes back to the apartment
 	public void quitGame() {
-		Bridge.ResumeAPausedGame();
-		pausePanel.SetActive(false);
+		resumeGame();
 		TennisLib.GameManager().QuitMatchAndGoToApartment();
 	}
 }
