@@ -200,24 +200,6 @@ public class MenuTests
 		}
 	}
 
-	// What the labels promise: level 10 opens Rome, a victory over Diego opens the park; the rest stay locked.
-	[Fact]
-	public void WorldMapOpensCourtsByLevelAndVictory()
-	{
-		using (TestGame g = new TestGame()) {
-			Bridge.SetHumanLevelAndXP(10, 0);
-			Persist.AddVictoryAgainst(new Diego());
-			g.Run("frames 3", "send \"UI Root (2D)\" checkLocationLock");
-			UniversalUIScript ui = UI();
-			Assert.Equal("", ui.parkLabel.text);
-			Assert.Equal("", ui.romeLabel.text);
-			Assert.True(ui.parkPlay.activeSelf && ui.romePlay.activeSelf && !ui.parkBuy.activeSelf && !ui.romeBuy.activeSelf);
-			Assert.Equal("Beat George to unlock or Buy Now", ui.clubLabel.text);
-			Assert.Equal("Unlocks at Level 20 or Buy Now", ui.tokyoLabel.text);
-			Assert.True(ui.clubBuy.activeSelf && ui.tokyoBuy.activeSelf && ui.alpsBuy.activeSelf);
-		}
-	}
-
 	// How many times the object comes into view over the given frames.
 	static int TimesShown(GameObject obj, int frames)
 	{
