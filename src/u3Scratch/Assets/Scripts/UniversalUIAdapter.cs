@@ -5,6 +5,7 @@ internal class UniversalUIAdapter : UIAdapter {
 	
 	public override void SetupSceneAfterLoad() {
 		script = (UniversalUIScript) GameObject.Find("UI Root (2D)").GetComponent("UniversalUIScript");
+		((uiScoreboard) GameObject.Find("UiPauseRoot").GetComponent("uiScoreboard")).scoreboardPanel.SetActive(false);
 	}
 	
 	public override void PaintMenuAtApartment() {

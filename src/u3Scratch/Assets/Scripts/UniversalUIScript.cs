@@ -177,11 +177,11 @@ public class UniversalUIScript : MonoBehaviour {
 		// retrieve the information about boost items
 	    lob = Bridge.HasItem("lobShot");
 		runFast = Bridge.HasItem("runBoost2");
-		runFastLock = Bridge.HasItem("runBoost");
+		runFastLock = !Bridge.HasItem("runBoost");
 		run = Bridge.HasItem("runBoost");
 		runToNet = Bridge.HasItem("netBoost");
 		superHit = Bridge.HasItem("superHitBoost");
-		superHitLock = Bridge.HasItem("topspinBoost");
+		superHitLock = !Bridge.HasItem("topspinBoost");
 		topSpinBoost = Bridge.HasItem("topspinBoost");
 		levelExp = TennisLib.Human().Level();
 		experience = Bridge.HumanXP();
@@ -381,6 +381,14 @@ public class UniversalUIScript : MonoBehaviour {
 		finalResultPanel.SetActive(true);
 		humanWin = didHumanWin;
 		PaintMenuAtLocation(loc.code);
+		Character c = summaryCharacter.character;
+		if (humanWin) {
+			result.text = "You beat " + c.firstName;
+			exp.text = "+" + exPoint + " XP";
+		}
+		if (!humanWin) {
+			result.text = c.firstName + " defeated you\t.";
+		}
 		StartCoroutine(addExperience());
 		callAds();
 	}
@@ -404,30 +412,30 @@ public class UniversalUIScript : MonoBehaviour {
 	}
 	
 	public void toClub() {
-		loadInCurrentOpponent();
 		courtName = "club";
 		uiLocation.text = "Stoneridge Club";
+		loadInCurrentOpponent();
 		location = TennisLib.GameManager().rpg.LookupLocation("club");
 	}
 	
 	public void toRome() {
-		loadInCurrentOpponent();
 		courtName = "rome";
 		uiLocation.text = "Rome";
+		loadInCurrentOpponent();
 		location = TennisLib.GameManager().rpg.LookupLocation("rome");
 	}
 	
 	public void toTokyo() {
-		loadInCurrentOpponent();
 		courtName = "tokyo";
 		uiLocation.text = "Tokyo";
+		loadInCurrentOpponent();
 		location = TennisLib.GameManager().rpg.LookupLocation("tokyo");
 	}
 	
 	public void toAlps() {
-		loadInCurrentOpponent();
 		courtName = "alps";
 		uiLocation.text = "The Alps";
+		loadInCurrentOpponent();
 		location = TennisLib.GameManager().rpg.LookupLocation("alps");
 	}
 	
@@ -448,13 +456,6 @@ public class UniversalUIScript : MonoBehaviour {
 				playEnemy.text = "Play " + c.firstName;
 				nameEnemy.text = c.fullName;
 				levelEnemy.text = "Level " + rpg.LookupCharacter(enemyCode).Level();
-				if (humanWin) {
-					result.text = "You beat " + c.firstName;
-					exp.text = "+" + exPoint + " XP";
-				}
-				if (!humanWin) {
-					result.text = c.firstName + " defeated you\t.";
-				}
 			} else {
 				cur.SetActive(false);
 			}
@@ -496,6 +497,7 @@ public class UniversalUIScript : MonoBehaviour {
 	}
 	
 	public void buyFireball() {
+		bucks = Bridge.CurrencyCount();
 		if (bucks >= 10) {
 			Persist.AndroidSetBoughtSomeOf("fireball",10);
 			Bridge.AddGrindCurrency(-10);
@@ -647,6 +649,7 @@ public class UniversalUIScript : MonoBehaviour {
 				yield return new WaitForSeconds(1);
 			}
 		}
+		updateExperience();
 		changePlayer();
 		yield return new WaitForSeconds(.5f);
 		playButton.SetActive(true);
@@ -656,9 +659,9 @@ public class UniversalUIScript : MonoBehaviour {
 	//Adapts the XP Bar in apartment.
 	public void updateExperience() {
 		experience = Bridge.HumanXP();
+		expMaxForLevel = TennisLib.Human().TotalXPNeededToAdvance();
 		percentageApartment.text = Mathf.Round(experience/expMaxForLevel*100).ToString() + "%";
 		yourLevelApartment.text = "Your Level: " + levelExp;
-		expMaxForLevel = TennisLib.Human().TotalXPNeededToAdvance();
 		percentage.text = Mathf.Round(experience/expMaxForLevel*100).ToString()  + "%";
 		yourLevel.text = "Your Level: " + levelExp;
 		expbar.transform.localScale = scaleForExpBar(expMaxForLevel, experience);
