@@ -9,6 +9,7 @@ using UnityEngine;
 public static class TennisScene
 {
 	const float BallRadius = 0.2f;   // TrigLib.BallRadius: the trajectories bounce the ball's centre at this height
+	const float NetHeight = 1.13f;   // TrigLib.NetHeight: the height the ball's centre must clear over the net
 	const float Bounciness = 0.75f;  // a hard court; TennisLib.BounceFactor reads the ball's material
 	const float ShoulderHeight = 1.4f;
 
@@ -69,6 +70,9 @@ public static class TennisScene
 		BoxCollider groundBox = ground.AddComponent<BoxCollider>();
 		groundBox.size = new Vector3(100f, 1f, 100f);
 		groundBox.material = new PhysicMaterial { bounciness = Bounciness };
+		// the net across the court, out to its posts: a ball lower than NetHeight at z = 0 meets it
+		GameObject net = Make("NetAll", null, new Vector3(0f, (NetHeight - BallRadius) / 2f, 0f));
+		net.AddComponent<BoxCollider>().size = new Vector3(12.8f, NetHeight - BallRadius, 0.1f);
 		// the service boxes the tutorial flashes (R for a serve from the deuce side, crosscourt)
 		Make("serviceBoxR", null, new Vector3(-2.1f, 0.01f, 3.2f));
 		Make("serviceBoxL", null, new Vector3(2.1f, 0.01f, 3.2f));

@@ -341,7 +341,7 @@ public class Bridge
             _Pause(isTourney);
         } else {
             // old skool Unity 3 hookup
-            pausedTimeScale = Time.timeScale;
+            pausedTimeScale = Time.timeScale > 0 ? Time.timeScale : pausedTimeScale;
             Time.timeScale  = 0;
             TennisLib.UIAdapter().ShowSuperPause(true);
         }

@@ -182,6 +182,10 @@ public class AI {
 			
 			Ball.UpdateTrajectoryInHitAndGenVelocity(hit, oldTargetRelAbs);
 			Intercept intercept = opponentHolder.ComputeNextIntercept(hit, expectedReceiverPosRelativeAbs);
+			if (intercept == null) {
+				Debug.Log("No intercept: the rally is over. Stopping.");
+				break;
+			}
 			Debug.Log("time fraction is " + intercept.timeFraction);
 			
 			Who receivingWho = TennisLib.OtherWho(servingWho);

@@ -47,6 +47,9 @@ public class RPG {
 				boss = code;
 			}
 		}
+		if (codes.Count > 3) {
+			codes.Remove(boss);
+		}
 		Tournament t = new Tournament(minLevel, locCode, 1, boss, codes);
 		this.tournaments.Add(t);
 		this.locations[t.code] = t;
