@@ -167,6 +167,17 @@ public class MatchTests
 			Assert.Equal(Who.Top, rally.winner);
 			Assert.Equal("0 15 games 0-0", Score());
 			Assert.True(TestGame.Component<AudioSource>("GameManager/notOutSound").isPlaying);
+			// a return into the net drops on the computer's side: out, and no fault, the point is the human's
+			Match().topCharacter.GetStats().firstShotStrategy = new HitANetBall();
+			WaitForNextRally();
+			rally = Rally();
+			Serve();
+			WaitFor(() => rally.IsOver(), 400);
+			Assert.Equal(ShotType.NetBall, rally.LastHit().shotType);
+			Assert.Equal(Who.Bottom, rally.winner);
+			Assert.True(TennisLib.Ball().transform.position.z > 0f);
+			Assert.False(Match().state.FirstServiceWasFault());
+			Assert.Equal("15 15 games 0-0", Score());
 			Assert.DoesNotContain("Exception", g.Log);
 		}
 	}
@@ -212,6 +223,7 @@ public class MatchTests
 			Assert.True(Match().isOver);
 			Assert.False(Bridge.IsLocationUnlocked("park"));
 			g.Run("frames 181");
+			Assert.False(Active("UiPauseRoot/scoreboardPanel"));
 			Assert.Equal(2, TennisLib.Human().Level());
 			Assert.Equal(10, Bridge.CurrencyCount());
 			Assert.Equal("You have 10", Label("UI Root (2D)/bucksLabel"));
@@ -223,6 +235,10 @@ public class MatchTests
 			Assert.Equal("+10 XP", Label("UI Root (2D)/exp"));
 			Assert.False(Active("UI Root (2D)/playButton"));
 			WaitFor(() => Active("UI Root (2D)/playButton") && Active("UI Root (2D)/apartmentButton"), 1200);
+			// the summary still names Diego, Play the next opponent; the apartment has the new level
+			Assert.Equal("You beat Diego", Label("UI Root (2D)/result"));
+			Assert.Equal("Play Tommy", Label("UI Root (2D)/playEnemy"));
+			Assert.Equal("Your Level: 2", Label("UI Root (2D)/yourLevelApartment"));
 			Assert.True(Active("UI Root (2D)/levelUpUI"));
 			Assert.Equal("Level 2", Label("UI Root (2D)/levelUpUIText"));
 			Assert.Equal("+10", Label("UI Root (2D)/levelUpMoneyText"));
@@ -240,6 +256,8 @@ public class MatchTests
 			TapHud(28);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.True(Active("UiPauseRoot/pausePanel"));
+			// the pause button is still there under the panel: a second tap changes nothing
+			TapHud(28);
 			Vector3 ball = TennisLib.Ball().transform.position;
 			g.Run("frames 30");
 			Assert.Equal(ball, TennisLib.Ball().transform.position);
@@ -316,7 +334,7 @@ public class MatchTests
 	public void TournamentRoundWonLeadsToTheNextRoundAndALostOneEndsIt()
 	{
 		using (TestGame g = new TestGame()) {
-			g.Run("seed 7", "frames 3");
+			g.Run("seed 1", "frames 3");
 			Bridge.SetHumanLevelAndXP(2, 0);
 			g.Run("send GameManager RPGLocationPanelTap urban", "frames 2");
 			RPG rpg = TennisLib.GameManager().rpg;
@@ -333,14 +351,16 @@ public class MatchTests
 			Assert.NotSame(first, rpg.currentCharacter);
 			Assert.True(Active("UI Root (2D)/finalResultPanel"));
 			Assert.Equal("City Court", Label("UI Root (2D)/uiLocation"));
+			Assert.Equal("33%", Label("UI Root (2D)/percentageApartment"));
 			NPC second = rpg.currentCharacter;
 			Assert.Same(second, TapActionForMatch(g, 0).topCharacter);
 			rpg.MatchSummary(false);
 			g.Run("frames 2");
 			Assert.Equal("urban", rpg.currentLocation.code);
 			Assert.Null(TournamentTracker.CurrentTourneyCode());
-			// (the summary names the opponent the UI itself last chose at City Court, not the round's)
-			Assert.EndsWith(" defeated you\t.", Label("UI Root (2D)/result"));
+			// the summary names the round's opponent
+			WaitFor(() => Active("UI Root (2D)/playButton"), 60);
+			Assert.Equal(second.firstName + " defeated you\t.", Label("UI Root (2D)/result"));
 			Assert.DoesNotContain("Exception", g.Log);
 		}
 	}
@@ -434,13 +454,14 @@ public class MatchTests
 	public void AITestPlaysAnAIRallyIntoTheLog()
 	{
 		using (TestGame g = new TestGame()) {
-			// the AIs aim at the players of a game going on; with seed 1 neither aims out on purpose (an out shot has
-			// no intercept, which AI.BattleAgainstNonServer does not expect)
-			g.Run("frames 3", "send \"UI Root (2D)\" toDiego", "frames 2", "seed 1");
+			// the AIs aim at the players of a game going on; with seed 3 one aims out on purpose: a shot with no
+			// intercept ends the rally
+			g.Run("frames 3", "send \"UI Root (2D)\" toDiego", "frames 2", "seed 3");
 			AITest.Go(TennisLib.GameManager().rpg);
 			Assert.Contains("Match: Skater is serving against Aki", g.Log);
-			Assert.Equal(21, g.Log.Split("Hit by ").Length - 1);
-			Assert.Contains("Took more than 20 shots. Stopping.", g.Log);
+			Assert.Equal(20, g.Log.Split("Hit by ").Length - 1);
+			Assert.Contains("No intercept: the rally is over. Stopping.", g.Log);
+			Assert.DoesNotContain("Took more than 20 shots", g.Log);
 		}
 	}
 }

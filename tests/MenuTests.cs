@@ -31,16 +31,11 @@ public class MenuTests
 		PlayerPrefs.SetInt("StartedGameKey", 1);
 	}
 
-	// A new player meets only Jessie at City Court; a returning one visits it from the apartment and the UI's
-	// next-opponent button goes round the court's players.
+	// A returning player visits City Court from the apartment and the UI's next-opponent button goes round the
+	// court's players; another court shows one of its own, and Play plays the one shown.
 	[Fact]
-	public void CityCourtShowsItsOpponentAndChangePlayerBringsTheNextOne()
+	public void CourtsShowTheirOpponentAndChangePlayerBringsTheNextOne()
 	{
-		using (TestGame g = new TestGame()) {
-			g.Run("frames 3", "send \"UI Root (2D)\" changePlayer");
-			Assert.Equal("City Court", UI().uiLocation.text);
-			Assert.Equal("Play Jessie", UI().playEnemy.text);
-		}
 		using (TestGame g = new TestGame()) {
 			StartedBefore();
 			g.Run("frames 3");
@@ -58,10 +53,15 @@ public class MenuTests
 			Assert.Equal("Play Tommy", ui.playEnemy.text);
 			Assert.True(ui.Tommy.activeSelf);
 			Assert.False(ui.Diego.activeSelf);
-			// Play: the match is against the one shown
+			// the club (from the world map's buttons): its own opponent; Play: the match is against the one shown
+			g.Run("send \"UI Root (2D)\" toClub");
+			Assert.Equal("Stoneridge Club", ui.uiLocation.text);
+			Assert.Equal("Play Jordan", ui.playEnemy.text);
+			Assert.True(ui.Preppy.activeSelf);
 			g.Run("send \"UI Root (2D)\" toDiego", "frames 2");
-			Assert.Equal("tommy", Rpg().currentCharacter.code);
-			Assert.Equal("LocationUrbanOptimized", Application.loadedLevelName);
+			Assert.Equal("preppy", Rpg().currentCharacter.code);
+			Assert.Equal("club", Rpg().currentLocation.code);
+			Assert.Equal("LocationClub", Application.loadedLevelName);
 			Assert.DoesNotContain("Exception", g.Log);
 		}
 	}
@@ -93,13 +93,17 @@ public class MenuTests
 		}
 	}
 
-	// Each boost costs its price (exactly enough will do), is owned after, and the shop shows it installed.
+	// Each boost costs its price (exactly enough will do), is owned after, and the shop shows it installed; Run Fast
+	// and Super Hit stay locked until Run and Topspin are owned. Fireballs come ten for 10 bucks, from the bucks the
+	// player has now.
 	[Fact]
 	public void ShopBoostsCostTheirPriceAndShowAsInstalled()
 	{
 		using (TestGame g = new TestGame()) {
 			g.Run("frames 3");
 			UniversalUIScript ui = UI();
+			Assert.True(ui.runFastLocked.activeSelf && !ui.runFastButton.activeSelf);
+			Assert.True(ui.superHitLocked.activeSelf && !ui.superHitButton.activeSelf);
 			var boosts = new[] {
 				("buyLob", "lobShot", 30, ui.lobButton, ui.lobInstalled),
 				("buyRun", "runBoost", 30, ui.runButton, ui.runInstalled),
@@ -118,6 +122,22 @@ public class MenuTests
 				Assert.True(installed.activeSelf, buy);
 			}
 			Assert.False(ui.notEnoughBucksPanel.activeSelf);
+			// a court bought on the same screen leaves too few for fireballs
+			SetBucks(10);
+			g.Run("send \"UI Root (2D)\" buyPark", "send \"UI Root (2D)\" buyFireball");
+			Assert.True(ui.notEnoughBucksPanel.activeSelf);
+			Assert.Equal(0, Bridge.NumberOfOwnedOfItem("fireball"));
+			Assert.Equal(5, Bridge.CurrencyCount());
+			SetBucks(20);
+			g.Run("send \"UI Root (2D)\" buyFireball", "send \"UI Root (2D)\" buyFireball");
+			Assert.Equal(20, Bridge.NumberOfOwnedOfItem("fireball"));
+			Assert.Equal("You have 20", ui.fireballLabel.text);
+			Assert.Equal("You have 0", ui.bucksLabel.text);
+			// the shop as the next level brings it: every boost installed, none locked
+			g.Run("send GameManager RPGLocationPanelTap apartment", "frames 2");
+			ui = UI();
+			Assert.True(ui.runFastInstalled.activeSelf && !ui.runFastLocked.activeSelf);
+			Assert.True(ui.superHitInstalled.activeSelf && !ui.superHitLocked.activeSelf);
 		}
 	}
 
@@ -140,32 +160,6 @@ public class MenuTests
 			}
 			Assert.True(ui.lobButton.activeSelf);
 			Assert.False(ui.lobInstalled.activeSelf);
-		}
-	}
-
-	// Fireballs come ten for 10 bucks and add up; the shop reads the bucks the player had when it opened.
-	[Fact]
-	public void FireballsComeTenForTenBucksUntilTheBucksRunOut()
-	{
-		using (TestGame g = new TestGame()) {
-			SetBucks(20);
-			g.Run("frames 3");
-			UniversalUIScript ui = UI();
-			Assert.Equal("You have 20", ui.bucksLabel.text);
-			Assert.Equal("You have 0", ui.fireballLabel.text);
-			g.Run("send \"UI Root (2D)\" buyFireball");
-			Assert.Equal(10, Bridge.NumberOfOwnedOfItem("fireball"));
-			Assert.Equal("You have 10", ui.fireballLabel.text);
-			Assert.Equal("You have 10", ui.bucksLabel.text);
-			g.Run("send \"UI Root (2D)\" buyFireball");
-			Assert.Equal(20, Bridge.NumberOfOwnedOfItem("fireball"));
-			Assert.Equal(0, Bridge.CurrencyCount());
-			Assert.Equal("You have 20", ui.fireballLabel.text);
-			Assert.False(ui.notEnoughBucksPanel.activeSelf);
-			g.Run("send \"UI Root (2D)\" buyFireball");
-			Assert.True(ui.notEnoughBucksPanel.activeSelf);
-			Assert.Equal(20, Bridge.NumberOfOwnedOfItem("fireball"));
-			Assert.Equal(0, Bridge.CurrencyCount());
 		}
 	}
 

@@ -248,6 +248,9 @@ public class ProgressTests
 			foreach (string[] b in bosses) {
 				Assert.Equal(b[1], ((Tournament)rpg.LookupLocation(b[0])).boss);
 			}
+			// the others are the regular opponents, where at least three remain
+			Assert.Equal(new List<string> { "skater", "diego", "tommy" }, ((Tournament)rpg.LookupLocation("tourney_urban_2")).regularOpponents);
+			Assert.Equal(new List<string> { "soccerGirl", "fashionWoman", "gladiator" }, ((Tournament)rpg.LookupLocation("tourney_rome_10")).regularOpponents);
 
 			SetLevel(4);
 			Tournament park = (Tournament)rpg.LookupLocation("tourney_park_4");
