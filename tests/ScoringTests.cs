@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// The scoring rules: GameState (points, deuce and advantage, games, the match, who serves from which side), the
-// second-fault rule of BasicGameWithHuman, and TennisLib.MakeRuling (lines, service boxes, the human's pad).
+// The scoring rules: GameState (games, the match, who serves from which side) and TennisLib.MakeRuling (lines,
+// service boxes, the human's pad). Points, deuce, advantage and faults are played through the scene in MatchTests.
 // The court: net at z = 0, baselines at z = +-12.1, sidelines at x = +-4.25, service lines at z = +-6.4; the
 // human (Bottom) faces +z, so his right hand, the deuce court, is +x; the computer (Top) faces -z.
 public class ScoringTests
@@ -13,37 +13,6 @@ public class ScoringTests
 		foreach (char c in points) {
 			s.ScorePointWin(c == 'B');
 		}
-	}
-
-	[Fact]
-	public void GameGoesThroughDeuceAdvantageAndBackToDeuce()
-	{
-		GameState s = new GameState();
-		Play(s, "BBBT");
-		Assert.Equal("40-15", s.ToString());
-		Play(s, "TT");
-		Assert.Equal("40-40", s.ToString());
-		Play(s, "B");
-		Assert.Equal("Ad-40", s.ToString());
-		Assert.Equal(0, s.botGameScore);
-		// advantage lost: deuce again, and the scoreboard learns that the bottom had the advantage
-		Play(s, "T");
-		Assert.Equal("40-40", s.ToString());
-		Assert.Equal(Points.Ad, s.prevBotPointScore);
-		Play(s, "T");
-		Assert.Equal("40-Ad", s.ToString());
-		Play(s, "T");
-		Assert.Equal("0-0", s.ToString());
-		Assert.Equal(0, s.botGameScore);
-		Assert.Equal(1, s.topGameScore);
-
-		// from 40-30 the next point wins the game outright
-		s = new GameState();
-		Play(s, "BBTBT");
-		Assert.Equal("40-30", s.ToString());
-		Play(s, "B");
-		Assert.Equal(1, s.botGameScore);
-		Assert.True(s.IsSubsequentNewGameBeginning());
 	}
 
 	[Fact]
@@ -81,48 +50,6 @@ public class ScoringTests
 		}
 		sides += s.IsServingOnDeuceSideOfCourt() ? "D" : "A";
 		Assert.Equal("DADADADAD", sides);
-	}
-
-	[Fact]
-	public void FirstFaultRepeatsTheServeAndSecondFaultLosesThePoint()
-	{
-		using (TestGame g = new TestGame()) {
-			g.Run("frames 1");
-			BasicGameWithHuman game = new BasicGameWithHuman(false, TennisLib.GameManager().rpg.LookupCharacter("diego"), false);
-			game.Start();
-			GameState s = game.state;
-
-			EndPoint(game, true, Who.Bottom);
-			Assert.True(s.FirstServiceWasFault());
-			Assert.Equal("0-0", s.ToString());
-			EndPoint(game, true, Who.Bottom);
-			Assert.False(s.FirstServiceWasFault());
-			Assert.Equal("0-15", s.ToString());
-			// an ace (the serve bounced twice): the server's point
-			EndPoint(game, false, Who.Bottom);
-			Assert.Equal("15-15", s.ToString());
-			// a return that lands out loses the point at once; it is no fault
-			EndPoint(game, true, Who.Bottom, Who.Top);
-			Assert.False(s.FirstServiceWasFault());
-			Assert.Equal("30-15", s.ToString());
-			Assert.DoesNotContain("Exception", g.Log);
-		}
-	}
-
-	// A point of the game, served by the first hitter: its last hit lands out (isOut) or is missed.
-	static void EndPoint(BasicGameWithHuman game, bool isOut, params Who[] hitters)
-	{
-		Rally rally = new Rally(game, hitters[0], true, game.topPC, game.botPC);
-		for (int i = 0; i < hitters.Length; i++) {
-			Vector3 target = new Vector3(-2f, 0f, i == 0 ? 5f : 9f);
-			rally.History().Add(new Hit(target, hitters[i], i == 0, 20f, 60f, 0f, ShotType.Regular, false));
-		}
-		game.currentRally = rally;
-		if (isOut) {
-			rally.RegisterOut();
-		} else {
-			rally.RegisterMiss();
-		}
 	}
 
 	static Ruling Rule(float x, float z, Who whoHit, bool isServe = false, bool fromDeuceSide = true)

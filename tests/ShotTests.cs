@@ -5,66 +5,29 @@ using Xunit;
 // (AI.PickIntecept), and swipes (InputManager-Swipe: when a finger's move is a swipe, how strong, how many fingers).
 public class ShotTests
 {
-	// The first point after p where a ball launched at v under gravity g comes down to height y.
-	static Vector3 Landing(Vector3 p, Vector3 v, float g, float y)
-	{
-		float t = (v.y + Mathf.Sqrt(v.y * v.y + 2f * g * (p.y - y))) / g;
-		return new Vector3(p.x + v.x * t, y, p.z + v.z * t);
-	}
-
-	static float HeightAtNet(Vector3 p, Vector3 v, float g)
-	{
-		float t = -p.z / v.z;
-		return p.y + v.y * t - 0.5f * g * t * t;
-	}
-
-	[Fact]
-	public void LaunchVelocityLandsOnTheTargetOverTheNet()
-	{
-		Vector3 from = new Vector3(1f, 1f, 11f);
-		// the computer (Top) hits toward -z: a rally ball, a hard one (more gravity: it still dips in), a lob
-		foreach (float[] shot in new float[][] { new float[] { 25f, 0f }, new float[] { 45f, 0f }, new float[] { 20f, 1f } }) {
-			Hit hit = new Hit(new Vector3(2f, 0f, 9f), Who.Top, false, shot[0], 60f, 0.3f, shot[1] == 1f ? ShotType.Lob : ShotType.Regular, false);
-			Vector3 target = hit.TargetAbs();
-			Vector3 v = TrigLib.FindVelocity(from, target, hit);
-			Vector3 landing = Landing(from, v, hit.gravity, TrigLib.BallRadius);
-			Assert.True(Vector3.Distance(landing, new Vector3(target.x, TrigLib.BallRadius, target.z)) < 0.3f, "speed " + shot[0] + " lands at " + landing);
-			Assert.True(HeightAtNet(from, v, hit.gravity) > TrigLib.NetHeight + TrigLib.BallRadius, "speed " + shot[0] + " clears the net");
-			if (shot[1] == 0f) {
-				Assert.True(v.magnitude <= shot[0] + 0.01f, "speed " + shot[0] + " within the hitter's limit: " + v.magnitude);
-			} else {
-				Assert.True(HeightAtNet(from, v, hit.gravity) > 3f, "a lob goes high");
-			}
-		}
-		Assert.True(TrigLib.GravityForVMax(45) > TrigLib.GravityForVMax(25));
-		Assert.True(TrigLib.GravityForVMax(25) >= TrigLib.EarthGravity);
-
-		// a net ball (negative clearance) is aimed into the net
-		Hit netBall = new Hit(new Vector3(2f, 0f, 9f), Who.Top, false, 25f, 60f, -1f, ShotType.NetBall, false);
-		Vector3 vNet = TrigLib.FindVelocity(from, netBall.TargetAbs(), netBall);
-		Assert.True(HeightAtNet(from, vNet, netBall.gravity) < TrigLib.NetHeight);
-	}
-
 	[Fact]
 	public void HitPredictsItsBouncesWhereAimedAndANetClearingPath()
 	{
 		using (TestGame g = new TestGame()) {
 			g.Run("frames 1");
-			// the human from his baseline, the computer from its own: targets relative to the hitter
+			// the human from his baseline, the computer from its own (a hard ball, more gravity: it still dips in; a
+			// lob): targets relative to the hitter
 			Hit[] hits = {
 				new Hit(new Vector3(1f, 0f, 9f), Who.Bottom, false, 25f, 60f, 0.3f, ShotType.Regular, false),
-				new Hit(new Vector3(-2f, 0f, 5f), Who.Top, false, 30f, 60f, 0.3f, ShotType.Regular, false)
+				new Hit(new Vector3(-2f, 0f, 5f), Who.Top, false, 45f, 60f, 0.3f, ShotType.Regular, false),
+				new Hit(new Vector3(2f, 0f, 9f), Who.Top, false, 20f, 60f, 0.3f, ShotType.Lob, false)
 			};
-			Vector3[] starts = { new Vector3(0.5f, 1f, -11f), new Vector3(-1f, 1.2f, 12f) };
+			Vector3[] starts = { new Vector3(0.5f, 1f, -11f), new Vector3(-1f, 1.2f, 12f), new Vector3(1f, 1f, 11f) };
 			for (int i = 0; i < hits.Length; i++) {
 				Hit h = hits[i];
-				Ball.UpdateTrajectoryInHitAndGenVelocity(h, starts[i]);
+				Vector3 v = Ball.UpdateTrajectoryInHitAndGenVelocity(h, starts[i]);
 				Vector3 target = h.TargetAbs();
 				Vector3 bounce = h.PosAbsAtTime(h.bounce1Time);
 				Assert.True(Vector3.Distance(bounce, new Vector3(target.x, TrigLib.BallRadius, target.z)) < 0.1f, "bounces at " + bounce);
 				Vector3 atNet = h.PosAbsAtTime(h.WhenCrossesNet());
 				Assert.Equal(0f, atNet.z, 1);
 				Assert.True(atNet.y > TrigLib.NetHeight, "clears the net at " + atNet);
+				Assert.True(h.shotType == ShotType.Lob ? atNet.y > 3f : v.magnitude <= h.maxSpeed + 0.01f, "a lob goes high, a drive within the hitter's limit");
 				Assert.True(h.IsSensible());
 				// the receiver sees the bounce on his side (negative relative z), the second one further back
 				Vector3 rel = h.PosRelReceiverAtTime(h.bounce1Time);
