@@ -192,7 +192,7 @@ public class AI {
 			
 			oldTargetRelAbs = TennisLib.SwapRelativeGlobal(intercept.position, receivingWho);
 			
-			Vector3 opponentFutureResponseHitRelAbs = TennisLib.SwapRelativeGlobal(NextPosRel(intercept.position, hit, null), receivingWho);
+			Vector3 opponentFutureResponseHitRelAbs = TennisLib.SwapRelativeGlobal(opponentHolder.NextPosRel(intercept.position, hit, null), receivingWho);
 			Debug.Log("Ball is intercepted at " + oldTargetRelAbs + " (intercept=" + intercept + ")");
 		
 			//  Swap objects

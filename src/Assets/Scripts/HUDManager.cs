@@ -63,7 +63,7 @@ public class HUDManager : MonoBehaviour {
       hudDistance = 0.46f;
     }
     
-    scale = (int)(Screen.width / 480);
+    scale = Screen.width / 480f;
     buttonWidth    = (int)(44 * scale);        
     buttonHeight   = (int)(44 * scale);        
     buttonTapDistance  = buttonWidth / 2;

@@ -133,7 +133,7 @@ public class Hit {
 
   // returns relative to receiver
   public Vector3 PosRelReceiverAtTime(float t) {    
-    if (t > bounce1Time + bounce2Time) {
+    if (t > bounce2Time) {
       return Vector3.zero;
     } 
       

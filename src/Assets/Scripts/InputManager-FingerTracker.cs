@@ -139,7 +139,10 @@ public class FingerTracker {
 			return UnityEngine.Vector2.zero;
 		}
 		
-		int historyIndex = historyIndexForPastUpdate (numUpdates);
+		int historyIndex = historyIndexForPastUpdateWithRecencyLimit (numUpdates, UnityEngine.Time.time - maxAge);
+		if (historyIndex == -1) {
+			return UnityEngine.Vector2.zero;
+		}
 		UnityEngine.Vector2 moved = position - history[historyIndex];
 		return moved;
 	}
@@ -222,8 +225,8 @@ public class FingerTracker {
 	}
 	
 	public UnityEngine.Vector2 extrapolatedPosition () {
-		int index = historyIndexForPastUpdateWithRecencyLimit (4, 0.3f);
-		if (index == lastHistoryIndex) {
+		int index = historyIndexForPastUpdateWithRecencyLimit (4, UnityEngine.Time.time - 0.3f);
+		if (index == -1 || index == lastHistoryIndex) {
 			return UnityEngine.Vector2.zero;
 		}
 		UnityEngine.Vector2 timeChange = (position - history[index]) / (endTime - historyTimes[index]);

@@ -83,8 +83,6 @@ public class Swipe {
 				continue;
 			}
 			
-			biggestSwipeMoveSoFar = distToCheck;
-			
 			updateCount = tracker.numUpdatesSinceIndexInclusive (index);
 			if (updateCount >= 2) {
 				isSwipeStarted = true;

@@ -123,6 +123,7 @@ public class Intercept {
 
 		while (preferToHitAfterBounce ? (startZ < endZ) : (startZ > endZ)) {
 			testTime = incomingHit.TimeTillBallAtRelativeZ(startZ);
+			chosenIntercept.ballTime = testTime;
 			playerDist = chosenIntercept.PlayerDistance(testTime);
 			fractionOfAvailableTimeThatIsNeeded = chosenIntercept.FractionOfAvailableTimeThatIsNeeded(playerDist, incomingHit.isServe);
 			if (fractionOfAvailableTimeThatIsNeeded < 1) {  //  player has time to get there.
@@ -184,13 +185,13 @@ public class Intercept {
 		Intercept newIntercept = intercepts[(int)IT.AfterLobReceived];
 
 		newIntercept.ballTime = tooHighIntercept.ballTime;
-		float yPos = 10;
+		float yPos = hit.PosRelReceiverAtTime(newIntercept.ballTime).y;
 		int count = 0;
 		while (yPos > TennisLib.maxReachHeight) {
-			yPos = hit.PosRelReceiverAtTime(newIntercept.ballTime).y;
 			++count;
 			if (count > 10) { break; }
 			newIntercept.ballTime += 0.1f;  //  too high?  try a little later
+			yPos = hit.PosRelReceiverAtTime(newIntercept.ballTime).y;
 		}
 		newIntercept.CalcStateFromTime(intercepts);
 		return newIntercept;

@@ -468,7 +468,7 @@ public class Player : MonoBehaviour
     // this is the one currently answering the question "BallIsInHitZone?"
     public bool BallIsInHitZone() {
         return hitZoneEnterTime != 0.0f
-            && (hitZoneExitTime == 0.0f || hitZoneExitTime - Time.time < 0.4);
+            && (hitZoneExitTime == 0.0f || Time.time - hitZoneExitTime < 0.4);
     }
     
     // checks if a hit is inbounds by seeing if the balls distance to the racket is within

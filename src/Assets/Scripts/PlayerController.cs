@@ -148,7 +148,7 @@ public class PlayerController
 
             MoneyManager moneyMan = TennisLib.MoneyManager();
             if (moneyMan.ComputerShouldGetMoney(ai.character.GetStats())) {
-                hit = ComputerMoneyShot(moneyMan, hit.isServe);
+                hit = ComputerMoneyShot(moneyMan, hit != null && hit.isServe);
             }
             if (hit != null) {
                 TennisLib.Ball().PerformHit(hit);

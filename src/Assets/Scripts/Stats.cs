@@ -206,7 +206,7 @@ public class Stats {
 	}
 	
 	public void RechargeEnergyAfterPoint() {
-		float energyToRecharge = (int) Mathf.Min(postPointRecharge, 1 - energy);
+		float energyToRecharge = Mathf.Min(postPointRecharge, 1 - energy);
 		energy += energyToRecharge;
 		if (! isHuman) {
 			TennisLib.GameManager().LogAI("energy", "After point " + (isHuman ? "human" : "non-human") + " recharged energy by " + energyToRecharge + " => " + energy + " (running at " + CurrentSpeedOverDistance(1, false) + ")");

@@ -244,7 +244,8 @@ class TennisLib
 	}
 	
 	public static Vector3 RelativeOpponentPos (Who whoAreYou) {
-		return RelativeYouPos (whoAreYou == Who.Bottom ? Who.Top : Who.Bottom);
+		GameObject opponent = whoAreYou == Who.Bottom ? PlayerTopObject () : PlayerBotObject ();
+		return SwapRelativeGlobal (opponent.transform.position, whoAreYou);
 	}
 	
 	public static Who WhoGivenIsTop (bool isTop) {

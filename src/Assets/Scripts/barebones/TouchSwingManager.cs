@@ -374,6 +374,8 @@ public class TouchSwingManager : MonoBehaviour
         float strength = Mathf.Max(swipe.Strength(), stats.minHitStrength); // pyramid shape (linear)
 		if (strength <= 0.8f)
 			strength = strength / 0.8f; // linear from 0 to 1 strength
+		else
+			strength = 1f;
         if (stats.humanCloseToLineHandycap > 0)
         {
 			if (strength > 1 - stats.humanCloseToLineHandycap)

@@ -317,7 +317,7 @@ class TrigLib
             Debug.Log("Huh, we are doing linear regression and there are an infinite number of solutions; a " + a + " b " + b + " y " + y);
             return 0.0f;
         }
-        return (bDiff * m.x) / m.y;
+        return a.x + (bDiff * m.x) / m.y;
     }
 
     public static Vector2 ClosestPointOnLine(Vector2 start, Vector2 end, float pointx, float pointy)
