@@ -149,6 +149,9 @@ public class MatchTests
 			Assert.Equal("skater", Match().topPC.ai.character.code);
 			Assert.True(Match().state.IsStartOfGame());
 			Assert.Equal(Who.Bottom, Rally().whoStarts);
+			// each side sees the other across the net, in front of it
+			Assert.Equal(12.2f, TennisLib.RelativeOpponentPos(Who.Bottom).z, 1);
+			Assert.Equal(12.2f, TennisLib.RelativeOpponentPos(Who.Top).z, 1);
 			Assert.DoesNotContain("Exception", g.Log);
 		}
 	}
@@ -167,9 +170,14 @@ public class MatchTests
 			Assert.Equal(Who.Top, rally.winner);
 			Assert.Equal("0 15 games 0-0", Score());
 			Assert.True(TestGame.Component<AudioSource>("GameManager/notOutSound").isPlaying);
+			// the return went past the human: out of his reach since, no longer in his hit zone
+			Assert.False(Match().botPC.player.BallIsInHitZone());
 			// a return into the net drops on the computer's side: out, and no fault, the point is the human's
 			Match().topCharacter.GetStats().firstShotStrategy = new HitANetBall();
+			// the next point begins with the computer's energy recharged
+			Match().topCharacter.GetStats().energy = 0.5f;
 			WaitForNextRally();
+			Assert.Equal(1f, Match().topCharacter.GetStats().energy);
 			rally = Rally();
 			Serve();
 			WaitFor(() => rally.IsOver(), 400);
@@ -425,6 +433,11 @@ public class MatchTests
 			Assert.True(Match().botPC.NextHitIsFireball());
 			Assert.Equal(NetState.Normal, Match().botPC.netState);
 			Assert.Equal(1f, Time.timeScale);
+			// on a smaller screen the buttons shrink with it: the pause button in its corner still pauses
+			StandIn.SetScreen(320, 213);
+			TennisLib.HUDManager().ResetHUD();
+			Host.Tap(18, 195);
+			Assert.Equal(0f, Time.timeScale);
 			Assert.DoesNotContain("Exception", g.Log);
 		}
 	}

@@ -10,14 +10,15 @@ public class ShotTests
 	{
 		using (TestGame g = new TestGame()) {
 			g.Run("frames 1");
-			// the human from his baseline, the computer from its own (a hard ball, more gravity: it still dips in; a
-			// lob): targets relative to the hitter
+			// the human from his baseline and crosscourt from his wide corner, the computer from its own (a hard ball,
+			// more gravity: it still dips in; a lob): targets relative to the hitter
 			Hit[] hits = {
 				new Hit(new Vector3(1f, 0f, 9f), Who.Bottom, false, 25f, 60f, 0.3f, ShotType.Regular, false),
+				new Hit(new Vector3(-4f, 0f, 9f), Who.Bottom, false, 25f, 60f, 0.3f, ShotType.Regular, false),
 				new Hit(new Vector3(-2f, 0f, 5f), Who.Top, false, 45f, 60f, 0.3f, ShotType.Regular, false),
 				new Hit(new Vector3(2f, 0f, 9f), Who.Top, false, 20f, 60f, 0.3f, ShotType.Lob, false)
 			};
-			Vector3[] starts = { new Vector3(0.5f, 1f, -11f), new Vector3(-1f, 1.2f, 12f), new Vector3(1f, 1f, 11f) };
+			Vector3[] starts = { new Vector3(0.5f, 1f, -11f), new Vector3(4f, 1f, -11f), new Vector3(-1f, 1.2f, 12f), new Vector3(1f, 1f, 11f) };
 			for (int i = 0; i < hits.Length; i++) {
 				Hit h = hits[i];
 				Vector3 v = Ball.UpdateTrajectoryInHitAndGenVelocity(h, starts[i]);
@@ -27,6 +28,8 @@ public class ShotTests
 				Vector3 atNet = h.PosAbsAtTime(h.WhenCrossesNet());
 				Assert.Equal(0f, atNet.z, 1);
 				Assert.True(atNet.y > TrigLib.NetHeight, "clears the net at " + atNet);
+				// a drive passes no higher than its clearance and the 0.3 m that its search allows
+				Assert.True(h.shotType == ShotType.Lob || atNet.y <= TrigLib.NetHeight + h.extraNetClearance + 0.3f, "low over the net at " + atNet);
 				Assert.True(h.shotType == ShotType.Lob ? atNet.y > 3f : v.magnitude <= h.maxSpeed + 0.01f, "a lob goes high, a drive within the hitter's limit");
 				Assert.True(h.IsSensible());
 				// the receiver sees the bounce on his side (negative relative z), the second one further back
@@ -74,6 +77,8 @@ public class ShotTests
 			Hit lobHit = new Hit(lob, Who.Bottom, false, 20f, 60f, 0.3f, ShotType.Lob, false);
 			Ball.UpdateTrajectoryInHitAndGenVelocity(lobHit, new Vector3(0.5f, 1f, -11f));
 			Assert.True(Receive(game, 0f, 12.2f, lob, 20f, ShotType.Lob).ballTime > lobHit.bounce1Time);
+			// from inside the court too, where he can get to in time
+			Assert.True(Receive(game, 0f, 8f, lob, 20f, ShotType.Lob).timeFraction < 1f);
 			einstein.GetStats().smashSurge = 1f;
 			Intercept smash = Receive(game, 0f, 12.2f, lob, 20f, ShotType.Lob);
 			Assert.True(smash.ballTime < lobHit.bounce1Time);
@@ -139,6 +144,9 @@ public class ShotTests
 			// a second finger on the screen makes it a two-finger swipe (a lob)
 			Assert.Equal("--S", Finger(input, true, out strength, out fingers, Line(40f, 50f, 3)));
 			Assert.Equal(2, fingers);
+			// no sample within the last 0.3 s: nothing to extrapolate the ended finger from
+			Host.Frames(30);
+			Assert.Equal(Vector2.zero, input.trackers[0].extrapolatedPosition());
 
 			// strength: at least 0.2, rising with the square root of the speed, at most 1
 			Swipe swipe = new Swipe();
@@ -148,6 +156,20 @@ public class ShotTests
 			foreach (float[] c in cases) {
 				swipe.totalDeltaTime = c[0];
 				Assert.Equal(c[1], swipe.Strength(), 3);
+			}
+
+			// in a match: a swipe a little over strength 0.8 aims at least as deep as one a little under it
+			g.Run("send \"UI Root (2D)\" toDiego", "frames 200");
+			TouchSwingManager swing = TestGame.Component<TouchSwingManager>("TouchSwingManager");
+			Stats human = TennisLib.Human().GetStats();
+			input.mainSwipe.start = new Vector2(240f, 40f);
+			input.mainSwipe.end = new Vector2(240f, 240f);
+			float deepest = 0f;
+			foreach (float pixelsPerSecond in new float[] { 2714f, 2900f }) {
+				input.mainSwipe.totalDeltaTime = 200f / pixelsPerSecond;
+				Hit hit = swing.MakeHitFromSwipe(TennisLib.GameManager().GetRally(), human, false, new Vector3(0f, 1f, -11f), false);
+				Assert.True(hit.TargetAbs().z >= deepest, "aims at " + hit.TargetAbs());
+				deepest = hit.TargetAbs().z;
 			}
 		}
 	}
