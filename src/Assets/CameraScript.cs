@@ -168,11 +168,11 @@ public class CameraScript : MonoBehaviour
 	
 	public void FollowPlayer() 
 	{
-			Vector3 startingT = transform.position;
-			startingT.x = playerTransform.position.x;
-			startingT.z = Mathf.Max(playerTransform.position.z - 5, -19f);
+			Vector3 newPosition = transform.position;
+			newPosition.x = playerTransform.position.x;
+			newPosition.z = Mathf.Max(playerTransform.position.z - 5, -19f);
 			
-			transform.position = startingT;
+			transform.position = newPosition;
 					
 			if (isHighBall) {
 				if (ballRigidbody.velocity.y < 0) {
@@ -205,8 +205,8 @@ public class CameraScript : MonoBehaviour
 	
 	public void FollowBall() 
 	{
-			Vector3 startingT = transform.position;
-			startingT.x = ballTransform.position.x;
+			Vector3 newPosition = transform.position;
+			newPosition.x = ballTransform.position.x;
 			
 			if (hit != gameManager.GetHit()) { // Yay! compare pointers!
 				hit = gameManager.GetHit();
@@ -225,15 +225,15 @@ public class CameraScript : MonoBehaviour
 				float dz = transform.position.z - targetZ;
 				float adz = 6 * Time.deltaTime;
 				if (Mathf.Abs(adz) > Mathf.Abs(dz)) {
-					startingT.z = targetZ;
+					newPosition.z = targetZ;
 				} else if (dz > 0) {
-					startingT.z = transform.position.z - adz;
+					newPosition.z = transform.position.z - adz;
 				} else {
-					startingT.z = transform.position.z + adz;
+					newPosition.z = transform.position.z + adz;
 				}
 			}
 			
-			transform.position = startingT;
+			transform.position = newPosition;
 	}
 	
 }

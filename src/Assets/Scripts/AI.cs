@@ -116,9 +116,6 @@ public class AI {
 	}
 	
 	public void AdjustShotForSurgeMaybe(Shot shot, int totalNumHitsInRallyUpToNow, bool isIncomingALob, Intercept expectedIntercept, Intercept[] allIntercepts) {
-		AdjustShotForSurgeMaybePart2(shot, totalNumHitsInRallyUpToNow, isIncomingALob, expectedIntercept, allIntercepts);
-	}
-	public void AdjustShotForSurgeMaybePart2(Shot shot, int totalNumHitsInRallyUpToNow, bool isIncomingALob, Intercept expectedIntercept, Intercept[] allIntercepts) {
 		Stats stats = character.GetStats();
 		
 		if (totalNumHitsInRallyUpToNow == 0) {
@@ -168,20 +165,20 @@ public class AI {
 		
 		Vector3 expectedReceiverPosRelativeAbs = new Vector3(0, 0, 11);
 
-		AI holder = this;
-		AI opponentHolder = opponent;
+		AI hitter = this;
+		AI receiver = opponent;
 
 		Who servingWho = who;
 		
 		int count = 0;
 		System.Collections.Generic.List<Hit> hits = new System.Collections.Generic.List<Hit>();
 		while (true) {
-			Hit hit = holder.NextHit(hits.Count, false, null, null);
+			Hit hit = hitter.NextHit(hits.Count, false, null, null);
 			hits.Add(hit);
-			Debug.Log("Hit by " + holder + " is " + hit);
+			Debug.Log("Hit by " + hitter + " is " + hit);
 			
 			Ball.UpdateTrajectoryInHitAndGenVelocity(hit, oldTargetRelAbs);
-			Intercept intercept = opponentHolder.ComputeNextIntercept(hit, expectedReceiverPosRelativeAbs);
+			Intercept intercept = receiver.ComputeNextIntercept(hit, expectedReceiverPosRelativeAbs);
 			if (intercept == null) {
 				Debug.Log("No intercept: the rally is over. Stopping.");
 				break;
@@ -192,12 +189,12 @@ public class AI {
 			
 			oldTargetRelAbs = TennisLib.SwapRelativeGlobal(intercept.position, receivingWho);
 			
-			Vector3 opponentFutureResponseHitRelAbs = TennisLib.SwapRelativeGlobal(opponentHolder.NextPosRel(intercept.position, hit, null), receivingWho);
+			Vector3 opponentFutureResponseHitRelAbs = TennisLib.SwapRelativeGlobal(receiver.NextPosRel(intercept.position, hit, null), receivingWho);
 			Debug.Log("Ball is intercepted at " + oldTargetRelAbs + " (intercept=" + intercept + ")");
 		
 			//  Swap objects
-			holder = (holder == this) ? opponent : this;
-			opponentHolder = (opponentHolder == this) ? opponent : this;
+			hitter = (hitter == this) ? opponent : this;
+			receiver = (receiver == this) ? opponent : this;
 			
 			servingWho = receivingWho;
 			expectedReceiverPosRelativeAbs = opponentFutureResponseHitRelAbs;

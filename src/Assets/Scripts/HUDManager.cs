@@ -71,16 +71,16 @@ public class HUDManager : MonoBehaviour {
     buttonBetweenSpace    = (int)(6 * scale);       
       
     topLeft( buttonPause, delegate { tapPause(); }, 0);
-    int netTapCount = 0;
+    int topRightIndex = 0;
     if (netButtonVisible) {
-      topRight( buttonToNet,   delegate { tapNet(); }, netTapCount);
-      topRight( buttonFromNet, delegate { tapNet(); }, netTapCount);
-      netTapCount++;
+      topRight( buttonToNet,   delegate { tapNet(); }, topRightIndex);
+      topRight( buttonFromNet, delegate { tapNet(); }, topRightIndex);
+      topRightIndex++;
     }
     if (fireballButtonVisible) {
-      topRight( buttonFireball, delegate { tapFireball(); }, netTapCount);
-      topRight( buttonFireballOn, delegate { tapFireball(); }, netTapCount);
-      netTapCount++;
+      topRight( buttonFireball, delegate { tapFireball(); }, topRightIndex);
+      topRight( buttonFireballOn, delegate { tapFireball(); }, topRightIndex);
+      topRightIndex++;
     }
     updateNetButton();  
     updateFireballButton();      

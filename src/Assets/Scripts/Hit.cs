@@ -108,9 +108,8 @@ public class Hit {
     unitDir       = (targetXZ-ballStartXZ).normalized;
     
     float speed = hitVec.magnitude;    
-    Vector3 cmp1 = hitVec;
-    Vector3 cmp2 = new Vector3(targetAbs.x, 0, targetAbs.z) - new Vector3(ballPos.x, 0, ballPos.z);
-    float degTheta = Vector3.Angle(cmp1,cmp2);
+    Vector3 groundDirection = new Vector3(targetAbs.x, 0, targetAbs.z) - new Vector3(ballPos.x, 0, ballPos.z);
+    float degTheta = Vector3.Angle(hitVec,groundDirection);
     float theta    = degTheta * Mathf.PI/180.0f;
     
     if (hitVec.y < 0) {
@@ -137,27 +136,27 @@ public class Hit {
       return Vector3.zero;
     } 
       
-    float  tempVX, tempVY;
-    Vector2 tempOrigin;
-    float tempOriginHeight;
+    float  vx, vy;
+    Vector2 origin;
+    float originHeight;
     if (t < bounce1Time) {
-      tempVX = v0x;
-      tempVY = v0y;
-      tempOrigin = ballStartXZ;
-      tempOriginHeight = ballStartHeight;
+      vx = v0x;
+      vy = v0y;
+      origin = ballStartXZ;
+      originHeight = ballStartHeight;
     } else { // t > bounce1Time
       t -= bounce1Time;
-      tempVX = v1x;
-      tempVY = v1y;
-      tempOrigin = targetXZ;
-      tempOriginHeight = TrigLib.BallRadius;
+      vx = v1x;
+      vy = v1y;
+      origin = targetXZ;
+      originHeight = TrigLib.BallRadius;
     }
     
-    float dist = tempVX*t;
+    float dist = vx*t;
 
-    float y    = tempVY*t + tempOriginHeight - (float)0.5*gravity*t*t;
+    float y    = vy*t + originHeight - (float)0.5*gravity*t*t;
     
-    Vector3 v = TranslateTo3D(unitDir,dist,y,tempOrigin);    
+    Vector3 v = TranslateTo3D(unitDir,dist,y,origin);    
     Vector3 relPos = TennisLib.Relativize(v, toWho);
     return relPos;
   }//end PosRelReceiverAtTime
@@ -224,21 +223,18 @@ public class Hit {
   }//end Trajectory
   
   public float TimeToYChange(float v0x, float v0y, float yChange) {
-    float tmp  = v0y*v0y/(gravity*gravity) - 2.0f*yChange/gravity;
+    float discriminant = v0y*v0y/(gravity*gravity) - 2.0f*yChange/gravity;
 
-    float tmp1 = 0.0f;
-    if (tmp > 0) { // this happens if we hit the ball [almost straight] vertically or with backspin
-      tmp1 = Mathf.Sqrt(tmp);
+    float root = 0.0f;
+    if (discriminant > 0) { // this happens if we hit the ball [almost straight] vertically or with backspin
+      root = Mathf.Sqrt(discriminant);
     } // otherwise, we hit the ball straight up or ticker tape didn't catch it
     
-    float tmp2 = v0y/gravity + tmp1;
-    
-    return tmp2;    
+    return v0y/gravity + root;
   }//end TimeToYChange
 
   public Vector3 TranslateTo3D (Vector2 unitDir, float dist, float y, Vector2 startingPointXZ) {
-    Vector2 tmp = (unitDir*dist) + startingPointXZ;
-    Vector3 ret = new Vector3(tmp.x,y,tmp.y);
-    return ret;
+    Vector2 pointXZ = (unitDir*dist) + startingPointXZ;
+    return new Vector3(pointXZ.x,y,pointXZ.y);
   }//end TranslateTo3D
 }//end Hit

@@ -229,8 +229,8 @@ public class FingerTracker {
 		if (index == -1 || index == lastHistoryIndex) {
 			return UnityEngine.Vector2.zero;
 		}
-		UnityEngine.Vector2 timeChange = (position - history[index]) / (endTime - historyTimes[index]);
-		return position + timeChange * (UnityEngine.Time.time - endTime + 0.05f);
+		UnityEngine.Vector2 velocity = (position - history[index]) / (endTime - historyTimes[index]);
+		return position + velocity * (UnityEngine.Time.time - endTime + 0.05f);
 	}
 
 }

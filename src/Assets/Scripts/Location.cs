@@ -331,12 +331,12 @@ public class Tournament : Location {
   }
 
   public override NPC ChooseCharacter(RPG rpg, bool isResuming) {
-    TournamentTracker tst = new TournamentTracker(this);
-    List<String> availableCharCodes = tst.AvailableCharacterCodesForThisRound();
+    TournamentTracker tracker = new TournamentTracker(this);
+    List<String> availableCharCodes = tracker.AvailableCharacterCodesForThisRound();
     string charCode = null;
     if (availableCharCodes.Count > 0) {
       charCode = availableCharCodes[UnityEngine.Random.Range(0, availableCharCodes.Count)];
-      tst.SetSawOpponent(charCode);
+      tracker.SetSawOpponent(charCode);
     }
 
     if (charCode != null) {

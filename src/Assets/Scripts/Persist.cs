@@ -217,11 +217,11 @@ public class Persist
 	
 	public static int AndroidHumanXP()
 	{
-		int level = PlayerPrefs.GetInt(AndroidHumanXPKey);
-		if( level < 0 ) {
-			level = 0;
+		int xp = PlayerPrefs.GetInt(AndroidHumanXPKey);
+		if( xp < 0 ) {
+			xp = 0;
 		}
-		return level;
+		return xp;
 	}
 	
 	public static void AndroidSetHasItem(string itemCode)

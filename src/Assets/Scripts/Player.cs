@@ -116,7 +116,7 @@ public class Player : MonoBehaviour
         PlayerControllerUpdate();
         
         Move();
-		UpdateSwing2();
+		UpdateSwing();
         RotateRacket();
         
         if (serveWhenAtTarget) {
@@ -173,7 +173,7 @@ public class Player : MonoBehaviour
     // the players state and the state of the environment to
     // trigger swing animations
     // currently uses time settings for controlling swing frame
-    public void UpdateSwing2()
+    public void UpdateSwing()
     {
 		if (who == Who.Bottom) {
 			return;
@@ -319,13 +319,13 @@ public class Player : MonoBehaviour
 		racketTargetAbs = TennisLib.SwapRelativeGlobal(racketTargetRel, who);
 		
         Vector3 feetTargetRel;
-        float shoulderElevationAngle2 = ShoulderElevationAngle(racketTargetAbs.y);
+        float targetShoulderElevationAngle = ShoulderElevationAngle(racketTargetAbs.y);
         if (!isAtEndOfPoint) {
-            this.shoulderElevationAngle = shoulderElevationAngle2;
+            this.shoulderElevationAngle = targetShoulderElevationAngle;
         }
         feetTargetRel = racketTargetRel;
         feetTargetRel.y = 0;
-        float feetRacketDistance = FeetRacketDistanceForShoulderElevationAngle(shoulderElevationAngle2);
+        float feetRacketDistance = FeetRacketDistanceForShoulderElevationAngle(targetShoulderElevationAngle);
         if (overrideForehand) {
             isForehand = true;
         }

@@ -30,8 +30,8 @@ internal class UniversalUIAdapter : UIAdapter {
 	public override void ShowSuperPause(bool showQuitMatchButton) {
 		Debug.Log("show super pause!");
 		GameObject uiPauseRoot = GameObject.Find("UiPauseRoot");
-		uiPause lolol = uiPauseRoot.GetComponent("uiPause") as uiPause;
-		lolol.Pause();
+		uiPause pause = uiPauseRoot.GetComponent("uiPause") as uiPause;
+		pause.Pause();
 	}
 	
 	//instead of changePoints we do this, assuming the stuff exists

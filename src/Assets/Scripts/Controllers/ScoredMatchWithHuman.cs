@@ -12,16 +12,16 @@ class ScoredMatchWithHuman : BasicGameWithHuman {
 		RPG rpg = TennisLib.GameManager().rpg;
 		string code = rpg.currentCharacter.code;
 		string firstName = rpg.currentCharacter.firstName;
-		string score= this.state.PointToString(this.state.topPointScore);
-		string score2 = this.state.PointToString(this.state.botPointScore);
-		string score3 = "" + this.state.topGameScore;
-		string score4 = "" + this.state.botGameScore;
+		string oppPoints = this.state.PointToString(this.state.topPointScore);
+		string humanPoints = this.state.PointToString(this.state.botPointScore);
+		string oppGames = "" + this.state.topGameScore;
+		string humanGames = "" + this.state.botGameScore;
 		string title = rpg.currentLocation.ScoreboardStandardMessage();
-		Bridge.ShowScoreboard(title, null, code, firstName, score, score2, score3, score4, false);
+		Bridge.ShowScoreboard(title, null, code, firstName, oppPoints, humanPoints, oppGames, humanGames, false);
 	}
 	protected override void RallyWillEnd(bool isOut) {
-		string oldMatchScore = this.state.PointToString(this.state.topPointScore);
-		string oldMatchScore2 = this.state.PointToString(this.state.botPointScore);
+		string oldOppPoints = this.state.PointToString(this.state.topPointScore);
+		string oldHumanPoints = this.state.PointToString(this.state.botPointScore);
 		base.RallyWillEnd(isOut);
 		GameManager gm = TennisLib.GameManager();
 		if (gm.OnePointMatches() && (this.state.botPointScore == Points.Score15 || this.state.topPointScore == Points.Score15)) {
@@ -50,39 +50,39 @@ class ScoredMatchWithHuman : BasicGameWithHuman {
 			bool jumpToMatchScore = (this.state.prevTopPointScore == Points.Ad || this.state.prevBotPointScore == Points.Ad) && !newGameBegan;
 			string code = rpg.currentCharacter.code;
 			string firstName = rpg.currentCharacter.firstName;
-			string score = this.state.PointToString(this.state.topPointScore);
-			string score2 = this.state.PointToString(this.state.botPointScore);
-			string score3 = "" + this.state.topGameScore;
-			string score4 = "" + this.state.botGameScore;
+			string oppPoints = this.state.PointToString(this.state.topPointScore);
+			string humanPoints = this.state.PointToString(this.state.botPointScore);
+			string oppGames = "" + this.state.topGameScore;
+			string humanGames = "" + this.state.botGameScore;
 			string winningMatchScore;
 			if (humanWon) {
 				if (newGameBegan) {
-					winningMatchScore = score4;
-					score2 = "Win";
-					score = oldMatchScore;
-					score4 = "" + (this.state.botGameScore - 1);
+					winningMatchScore = humanGames;
+					humanPoints = "Win";
+					oppPoints = oldOppPoints;
+					humanGames = "" + (this.state.botGameScore - 1);
 				} else if (jumpToMatchScore) {
-					winningMatchScore = score;
-					score = oldMatchScore;
+					winningMatchScore = oppPoints;
+					oppPoints = oldOppPoints;
 				} else {
-					winningMatchScore = score2;
-					score2 = this.state.PointToString(this.state.prevBotPointScore);
+					winningMatchScore = humanPoints;
+					humanPoints = this.state.PointToString(this.state.prevBotPointScore);
 				}
 			} else if (newGameBegan) {
-				winningMatchScore = score3;
-				score2 = oldMatchScore2;
-				score = "Win";
-				score3 = "" + (this.state.topGameScore - 1);
+				winningMatchScore = oppGames;
+				humanPoints = oldHumanPoints;
+				oppPoints = "Win";
+				oppGames = "" + (this.state.topGameScore - 1);
 			} else if (jumpToMatchScore) {
-				winningMatchScore = score2;
-				score2 = oldMatchScore2;
+				winningMatchScore = humanPoints;
+				humanPoints = oldHumanPoints;
 			} else {
-				winningMatchScore = score;
-				score = this.state.PointToString(this.state.prevTopPointScore);
+				winningMatchScore = oppPoints;
+				oppPoints = this.state.PointToString(this.state.prevTopPointScore);
 			}
 			string title = rpg.currentLocation.ScoreboardStandardMessage();
-			Bridge.ShowScoreboard(title, null, code, firstName, score, score2, score3, score4, true);
-			Bridge.UpdateScoreboard(humanWon, !newGameBegan, jumpToMatchScore, winningMatchScore, (!this.state.IsMatchOver()) ? null : ((!humanWon) ? firstName + " won" : "You won!"), oldMatchScore);
+			Bridge.ShowScoreboard(title, null, code, firstName, oppPoints, humanPoints, oppGames, humanGames, true);
+			Bridge.UpdateScoreboard(humanWon, !newGameBegan, jumpToMatchScore, winningMatchScore, (!this.state.IsMatchOver()) ? null : ((!humanWon) ? firstName + " won" : "You won!"), oldOppPoints);
 			if (this.isOver) {
 				if (humanWon) {
 					Bridge.PlayCheer();

@@ -331,15 +331,15 @@ public class Ball : MonoBehaviour {
 		string collisionName = collision.gameObject.name;
 		lastCollisionWasGround = collisionName == "Ground";
 
-		bool isNonBoundary = Array.IndexOf(newNonBoundaries, collisionName) >= 0;
+		bool isNonBoundary = Array.IndexOf(nonBoundaries, collisionName) >= 0;
 		
 		if (!isNonBoundary)
 		{
 			bounceCount++;
 			
-			float ballSpeed =  rigidbody.velocity.magnitude / 20;
+			float bounceVolume =  rigidbody.velocity.magnitude / 20;
 			
-			TennisLib.GameManager().PlayBounceSound(ballSpeed); 
+			TennisLib.GameManager().PlayBounceSound(bounceVolume); 
 		
 			if (rally != null && !rally.IsOver() && rally.HasStarted())
 			{				
@@ -367,7 +367,7 @@ public class Ball : MonoBehaviour {
 			}
 		}
 	}
-	static string[] newNonBoundaries = new string[]{"Dollar", "strings", "topPlayerStrings", "NetAll", "NetL", "NetPostL", "NetPostR", "NetR"};
+	static string[] nonBoundaries = new string[]{"Dollar", "strings", "topPlayerStrings", "NetAll", "NetL", "NetPostL", "NetPostR", "NetR"};
 	
 	public bool IsMovingTowards(Transform other)
 	{

@@ -186,11 +186,11 @@ public class TouchSwingManager : MonoBehaviour
         farAimPoint = Vector3.zero;
         aimPoint = Vector3.zero;
 
-        Vector3 tempS = cam.transform.position;
+        Vector3 cameraPosition = cam.transform.position;
 		bool aimPointsSuccess = MakeAimPointsFromSwipe(rally, isServe, ballPos);
         // the above method is sensitive to camera's x; it may change it,
         // so here let's change cam's x back to what is was, so that camera doesn't move
-        cam.transform.position = tempS;
+        cam.transform.position = cameraPosition;
         if (!aimPointsSuccess)
             return null;
         return MakeHitFromAimPoints(rally, isServe, stats, nextHitIsFireball);

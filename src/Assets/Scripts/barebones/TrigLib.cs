@@ -273,13 +273,13 @@ class TrigLib
 
     static float FindTheta(float v, float x, float y, float g, bool chooseHigherAngleKick)
     {
-        float pt1 = Mathf.Pow(v, 4) - g * (g * Mathf.Pow(x, 2) + 2 * y * Mathf.Pow(v, 2));
-        if (pt1 < 0)
+        float discriminant = Mathf.Pow(v, 4) - g * (g * Mathf.Pow(x, 2) + 2 * y * Mathf.Pow(v, 2));
+        if (discriminant < 0)
         {
             return 0;
         }
-        float tryFirstPlus = Mathf.Atan((Mathf.Pow(v, 2) + 1 * Mathf.Sqrt(pt1)) / (g * x)); // pos
-        float trySecondMinus = Mathf.Atan((Mathf.Pow(v, 2) + -1 * Mathf.Sqrt(pt1)) / (g * x)); // neg
+        float tryFirstPlus = Mathf.Atan((Mathf.Pow(v, 2) + 1 * Mathf.Sqrt(discriminant)) / (g * x)); // pos
+        float trySecondMinus = Mathf.Atan((Mathf.Pow(v, 2) + -1 * Mathf.Sqrt(discriminant)) / (g * x)); // neg
 
         if (tryFirstPlus == 0)
         {
