@@ -78,8 +78,7 @@ public class AchievementsManager : MonoBehaviour {
 	void SaveAchievement(string aid, float percent)
 	{
 		Bridge.ReportAchievement(aid, percent);
-		bool exists = HasAchievement(aid);
-		if (!exists) {
+		if (!HasAchievement(aid)) {
 			PlayerPrefs.SetInt("aid_" + aid, 1);
 		}
 	}

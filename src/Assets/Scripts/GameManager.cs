@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour {
 		if (Bridge.IsiPad()) {
 			GameObject pauseButton = GameObject.Find("buttonPause");
 			Vector3 screenPosition = Camera.mainCamera.WorldToScreenPoint(pauseButton.transform.position);
-			float pauseX = 0.0582f * (float)Screen.width;
+			float pauseX = 0.0582f * Screen.width;
 			pauseButton.transform.position = new Vector3(Camera.mainCamera.ScreenToWorldPoint(new Vector3(pauseX, screenPosition.y, screenPosition.z)).x, pauseButton.transform.position.y, pauseButton.transform.position.z);
 		}
 		this.rpg = new RPG();
@@ -132,8 +132,7 @@ public class GameManager : MonoBehaviour {
 		base.StartCoroutine(invocation);
 	}
 	public static GameManager FindGameManager() {
-		GameObject gameObject = GameObject.Find("GameManager");
-		return (GameManager)gameObject.GetComponent("GameManager");
+		return (GameManager)GameObject.Find("GameManager").GetComponent("GameManager");
 	}
 	private void StartMultiplayerGame(bool isHumanTheServer) {
 		Time.timeScale = 0.2f;

@@ -55,7 +55,7 @@ public class HUDManager : MonoBehaviour {
     screenLeft  = 0;
     screenRight = Screen.width;
     screenTop   = Screen.height;
-    aspectRatio = (float)screenRight / (float)(screenTop); // ignores rotation;
+    aspectRatio = (float)screenRight / screenTop; // ignores rotation;
     
     if (aspectRatio < 1.4f) {
       hudDistance = 0.65f;
@@ -218,8 +218,7 @@ public class HUDManager : MonoBehaviour {
     float rayDistance;
     bool collides = hudPlane.Raycast(ray, out rayDistance);
     if (collides) {
-            Vector3 p = ray.GetPoint(rayDistance);
-            return p;
+            return ray.GetPoint(rayDistance);
     }
     return new Vector3(1,1,1);
   }

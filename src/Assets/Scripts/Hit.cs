@@ -118,14 +118,14 @@ public class Hit {
     
     TrigLib.ValidateThetaMatches(theta);
     
-    v0y = (float)(speed*Mathf.Sin(theta));
-    v0x = (float)speed*Mathf.Cos(theta);
+    v0y = speed*Mathf.Sin(theta);
+    v0x = speed*Mathf.Cos(theta);
     apex1Time = v0y/gravity;
-    bounce1Time = TimeToYChange( v0x,v0y,(float)(-1*(ballPos.y-TrigLib.BallRadius)));
+    bounce1Time = TimeToYChange( v0x,v0y,-1*(ballPos.y-TrigLib.BallRadius));
     
     v1x = v0x;  // initial y velocity does not decay with gravity
     float bounceFactor = TennisLib.BounceFactor();
-    v1y = (float)bounceFactor*-1.0f*(v0y - gravity*bounce1Time);
+    v1y = bounceFactor*-1.0f*(v0y - gravity*bounce1Time);
     bounce2Time = bounce1Time + TimeToYChange(v1x,v1y,0);
     apex2Time = bounce1Time + 0.5f*(bounce2Time-bounce1Time);
   }//end ComputeTrajectoryData
@@ -154,11 +154,10 @@ public class Hit {
     
     float dist = vx*t;
 
-    float y    = vy*t + originHeight - (float)0.5*gravity*t*t;
+    float y    = vy*t + originHeight - 0.5f*gravity*t*t;
     
     Vector3 v = TranslateTo3D(unitDir,dist,y,origin);    
-    Vector3 relPos = TennisLib.Relativize(v, toWho);
-    return relPos;
+    return TennisLib.Relativize(v, toWho);
   }//end PosRelReceiverAtTime
 
   public float TimeTillBallAtRelativeZ(float z) {
@@ -199,8 +198,7 @@ public class Hit {
   
   public Vector3 PosAbsAtTime(float t) {
     Vector3 posRelReceiver = PosRelReceiverAtTime(t);
-    Vector3 posAbs = TennisLib.SwapRelativeGlobal(posRelReceiver,toWho);
-    return posAbs;
+    return TennisLib.SwapRelativeGlobal(posRelReceiver,toWho);
   }//end PosAbsAtTime
   
   public float TimeWhenBallPassesClosestToXZAbs ( float px, float pz) {

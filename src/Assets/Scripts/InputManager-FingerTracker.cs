@@ -95,8 +95,7 @@ public class FingerTracker {
 		}
 		
 		int historyIndex = historyIndexForPastUpdate (numUpdates);
-		float timeDiff = time - historyTimes[historyIndex];
-		return timeDiff;
+		return time - historyTimes[historyIndex];
 	}
 	
 	public UnityEngine.Vector2 totalMoveOverUpdates (int numUpdates) {
@@ -105,8 +104,7 @@ public class FingerTracker {
 		}
 		
 		int historyIndex = historyIndexForPastUpdate (numUpdates);
-		UnityEngine.Vector2 moved = position - history[historyIndex];
-		return moved;
+		return position - history[historyIndex];
 	}
 	
 	public UnityEngine.Vector2 totalMoveSinceIndex (int index) {
@@ -143,8 +141,7 @@ public class FingerTracker {
 		if (historyIndex == -1) {
 			return UnityEngine.Vector2.zero;
 		}
-		UnityEngine.Vector2 moved = position - history[historyIndex];
-		return moved;
+		return position - history[historyIndex];
 	}
 	
 	public UnityEngine.Vector2 historyPositionForPastUpdate (int updatesBack) {

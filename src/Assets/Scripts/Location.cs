@@ -74,7 +74,7 @@ public class Location {
   public int IndexOfCharacterCode(string code) {
     int i = 0;
     foreach (string c in fixedCharacters) {
-      if (code == (string)c) {
+      if (code == c) {
         return i;
       }
       i++;

@@ -205,7 +205,6 @@ public class MoneyManager : MonoBehaviour {
     if (!moneyScript.isMoneySpawned()) {
       return false;
     }
-    bool shouldGet = TennisLib.Flip(npcStats.tennisBucksGreed);
-    return shouldGet;
+    return TennisLib.Flip(npcStats.tennisBucksGreed);
   }
 }

@@ -367,9 +367,8 @@ public class Player : MonoBehaviour
     }
     
     public bool IsAtTarget() {
-        bool atTarget = Mathf.Abs(transform.position.x - feetTargetTransform.position.x) < 0.05
+        return Mathf.Abs(transform.position.x - feetTargetTransform.position.x) < 0.05
             && Mathf.Abs(transform.position.z - feetTargetTransform.position.z) < 0.05;
-        return atTarget;
     }
     
     public void OpponentDidHit(Hit hit) {

@@ -171,8 +171,7 @@ public class PlayerController
         Vector3 bounce1rel = moneyMan.MoneyLocation() - directionVector / 3f;
         bounce1rel.y = 0f;
         bounce1rel = TennisLib.SwapRelativeGlobal(bounce1rel, Who.Top);
-        Hit hit = new Hit(bounce1rel, Who.Top, isServe, stats.maxHitSpeed, stats.maxAngle, 0f, ShotType.LineDrive, false);
-        return hit;
+        return new Hit(bounce1rel, Who.Top, isServe, stats.maxHitSpeed, stats.maxAngle, 0f, ShotType.LineDrive, false);
     }
     
     public void OpponentDidHit(Hit hit) {

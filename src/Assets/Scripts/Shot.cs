@@ -63,16 +63,16 @@ public class Shot {
 		Stats stats = characterWhoWillHit.GetStats();
 		
 		//  allowed wildness
-		float wildness = 1 - ((float)stats.accuracy);
+		float wildness = 1 - stats.accuracy;
 
 		if (depth == CourtDepth.Serve) {
 			wildness *= 0.5f;
 		}
-		float randomRangeX = ((float)stats.maxShotRangeX) * wildness;
+		float randomRangeX = stats.maxShotRangeX * wildness;
 		if (x == CourtX.Center) {
 			randomRangeX *= 0.5f;
 		}
-		float randomRangeZ = ((float)stats.maxShotRangeZ) * wildness;
+		float randomRangeZ = stats.maxShotRangeZ * wildness;
 		
 		//  risk aversion
 		float riskTolerance = 1 - stats.risk;

@@ -75,8 +75,7 @@ internal class LeftRightCenterVariedShots : ShotStrategy {
 	public override Shot GenerateShot(Stats stats, PlayerController otherPC) {
 		CourtX position = GeneratePosition();
 		if (TennisLib.Flip(stats.randomLobTendency) || (otherPC.IsAtNet() && TennisLib.Flip(stats.willLobIfHumanAtNet))) {
-			CourtDepth depth = CourtDepth.Deep;
-			return new Shot(position, depth, ShotType.Lob);
+			return new Shot(position, CourtDepth.Deep, ShotType.Lob);
 		}
 
 		CourtDepth depthRegular = GenerateDepth();
@@ -90,7 +89,6 @@ internal class HitDownTheMiddle : ShotStrategy {
 	}
 		
 	public override Shot GenerateShot(Stats stats, PlayerController otherPC) {
-		CourtX xPos = CourtX.Center;
-		return new Shot(xPos, CourtDepth.Deep, ShotType.Regular);
+		return new Shot(CourtX.Center, CourtDepth.Deep, ShotType.Regular);
 	}
 }

@@ -48,7 +48,7 @@ class Human : Character {
 	}
 	
 	public float BaseXPAward (int opponentLevel) {
-		return 5f * Mathf.Pow ((float)opponentLevel, 1.5f);
+		return 5f * Mathf.Pow (opponentLevel, 1.5f);
 	}
 	
 	public int XPForWinningMatchAgainst (int opponentLevel) {

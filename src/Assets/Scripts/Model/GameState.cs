@@ -31,7 +31,7 @@ class GameState {
 		return (this.botGameScore == this.GamesNeededToWin()) ? Who.Bottom : Who.Top;
 	}
 	public int GamesNeededToWin() {
-		return (int)Mathf.Ceil((float)GameState.BestOf / 2f);
+		return (int)Mathf.Ceil(GameState.BestOf / 2f);
 	}
 	public bool IsMatchOver() {
 		int gamesNeeded = this.GamesNeededToWin();

@@ -157,8 +157,7 @@ public class TouchSwingManager : MonoBehaviour
         bool intersects = groundPlane.Raycast(groundRay, out distance);
         if (intersects)
         {
-            Vector3 groundPoint = groundRay.GetPoint(distance);
-            return (groundPoint);
+            return groundRay.GetPoint(distance);
         }
         else
         {

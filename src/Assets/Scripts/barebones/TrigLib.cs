@@ -114,7 +114,7 @@ class TrigLib
     // playtesting on the device without specifying a speed was more valuable for the sake of saving time
     public static Vector2 FindVelocity2DLob(float x, float y, float g)
     {
-        float theta = (40 * (float) Math.PI) / 180;
+        float theta = (40 * Mathf.PI) / 180;
 
         float v = x / Mathf.Cos(theta) * Mathf.Sqrt(g / ((2 * x) * Mathf.Tan(theta) - 2 * y));
 
@@ -124,7 +124,7 @@ class TrigLib
     public static Vector2 FindVelocity2D(float x, float y, float distToNet, float relativeToBallNetHeight, float vMaxActual, float g, bool isVMaxSoftLimit)
     {
         // we need angle, and velocity is not something I one can get on its own
-        float defaultTheta = 45 * (float)Math.PI / 180;
+        float defaultTheta = 45 * Mathf.PI / 180;
         float maxSpeed = 0.9f * FindVMaxForThetaFinder(x, y, g);
         if (maxSpeed > vMaxActual)
         maxSpeed = vMaxActual;
@@ -189,7 +189,7 @@ class TrigLib
         }
 
         if(continueBisecting) {
-            theta = 15 * (float)Math.PI / 180;
+            theta = 15 * Mathf.PI / 180;
             max = vMaxActual * 0.6f;
         }
         return MakeVelocityRaw2D(theta, max);
