@@ -93,7 +93,7 @@ public class ProgressTests
 			human.ComputeStats();
 			// hit speed 28 at level 1 to 60 at 99
 			Assert.Equal(28f + 32f / 98f, human.GetStats().maxHitSpeed, 3);
-			Assert.Equal(0.15f, human.GetStats().humanCloseToLineHandycap, 3);
+			Assert.Equal(0.15f, human.GetStats().humanCloseToLineHandicap, 3);
 			Assert.Equal(2.2f, human.GetStats().CurrentSpeedOverDistance(5f, false), 3);
 
 			// topspin: hits as at level 30; super hit: 6 more and wins over topspin
@@ -101,13 +101,13 @@ public class ProgressTests
 			Assert.Equal(1, Bridge.HumanHitBoostLevel());
 			human.ComputeStats();
 			Assert.Equal(28f + 32f * 29f / 98f, human.GetStats().maxHitSpeed, 3);
-			Assert.Equal(0.08f, human.GetStats().humanCloseToLineHandycap, 3);
+			Assert.Equal(0.08f, human.GetStats().humanCloseToLineHandicap, 3);
 			Assert.Equal(0.6f, human.GetStats().minHitStrength, 3);
 			Persist.AndroidSetHasItem("superHitBoost");
 			Assert.Equal(2, Bridge.HumanHitBoostLevel());
 			human.ComputeStats();
 			Assert.Equal(28f + 32f * 29f / 98f + 6f, human.GetStats().maxHitSpeed, 3);
-			Assert.Equal(0.01f, human.GetStats().humanCloseToLineHandycap, 3);
+			Assert.Equal(0.01f, human.GetStats().humanCloseToLineHandicap, 3);
 
 			Persist.AndroidSetHasItem("runBoost");
 			Assert.Equal(2.2f * 1.3f, human.GetStats().CurrentSpeedOverDistance(5f, false), 3);

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Shots: TrigLib's launch velocity, a Hit's predicted path, the computer's choice of where to meet the ball
-// (AI.PickIntecept), and swipes (InputManager-Swipe: when a finger's move is a swipe, how strong, how many fingers).
+// (AI.PickIntercept), and swipes (InputManager-Swipe: when a finger's move is a swipe, how strong, how many fingers).
 public class ShotTests
 {
 	[Fact]

@@ -34,7 +34,7 @@ public class AI {
 	public Intercept ComputeNextIntercept(Hit incomingHit, Vector3 receiverAbsPos) {
 		if (incomingHit.IsSensible()) {
 			CalcIntercepts(incomingHit, receiverAbsPos);
-			PickIntecept(incomingHit);
+			PickIntercept(incomingHit);
 			TennisLib.GameManager().LogAI("intercept", "Chose intercept " + lastChosenIntercept.type + " for " + character + ".");
 		} else {
 			lastChosenIntercept = null;
@@ -42,7 +42,7 @@ public class AI {
 		return lastChosenIntercept;
 	}
 	
-	public void PickIntecept(Hit incomingHit) {
+	public void PickIntercept(Hit incomingHit) {
 		PlayerController incomingPC = PC();
 		if (intercepts[(int)IT.Apex2].position.z >= TennisLib.furthestBackForHumanThatIsComfortable) {
 			//  Very close to the net.  Use that.

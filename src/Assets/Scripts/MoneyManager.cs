@@ -87,9 +87,9 @@ public class MoneyManager : MonoBehaviour {
     }    
     
     // calculate number of money to treat "hits above one" as extra money levels
-    int percievedCurrencyBalance     = Bridge.CurrencyCount();    
+    int perceivedCurrencyBalance     = Bridge.CurrencyCount();    
     int floatingCurrencyBalance = Bridge.GrindCurrencyCount();  // grinds are worth 1.  
-    int paidCurrencyBalance = percievedCurrencyBalance - floatingCurrencyBalance;
+    int paidCurrencyBalance = perceivedCurrencyBalance - floatingCurrencyBalance;
          
     return spawnCoinFlip(paidCurrencyBalance,floatingCurrencyBalance);    
   }//end ShouldSpawnMoney
@@ -104,10 +104,10 @@ public class MoneyManager : MonoBehaviour {
       return false;
     }
     
-    float percieved = Mathf.Min(6,(float)balanceOfPaidForCurrency) + Mathf.Min(18,(float)(balanceOfFloatingCurrency));
-    percieved = Mathf.Min (22, percieved);
+    float perceived = Mathf.Min(6,(float)balanceOfPaidForCurrency) + Mathf.Min(18,(float)(balanceOfFloatingCurrency));
+    perceived = Mathf.Min (22, perceived);
 
-    float odds = startRate * Mathf.Pow(slowRate, 1+percieved);
+    float odds = startRate * Mathf.Pow(slowRate, 1+perceived);
     odds = Mathf.Min(1700,odds);
     float rand = Random.Range(0,odds);
 

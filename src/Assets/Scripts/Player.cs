@@ -315,7 +315,7 @@ public class Player : MonoBehaviour
     // to do this we implement the target the AI said against the current X position
     // the furthest we can get from it gives us forehand or backhand, then we change your target long
     // enough to hit the ball and not get your racket there
-    public void ChangedRacketTarget(Vector3 racketTargetRel, Stats stats, bool overrideForehand, bool overrideBackhand, bool isAtEndOfPoint, bool isServiceRecieve) {
+    public void ChangedRacketTarget(Vector3 racketTargetRel, Stats stats, bool overrideForehand, bool overrideBackhand, bool isAtEndOfPoint, bool isServiceReceive) {
 		racketTargetAbs = TennisLib.SwapRelativeGlobal(racketTargetRel, who);
 		
         Vector3 feetTargetRel;
@@ -352,12 +352,12 @@ public class Player : MonoBehaviour
         if (playerController.ai.LastChosenIntercept() != null) {
             howMuchTimeYouHave = playerController.ai.LastChosenIntercept().ballTime;
         }
-        ChangeFeetTargetAbs(TennisLib.SwapRelativeGlobal(feetTargetRel, playerController.isTop), howMuchTimeYouHave, stats, isAtEndOfPoint, isServiceRecieve);
+        ChangeFeetTargetAbs(TennisLib.SwapRelativeGlobal(feetTargetRel, playerController.isTop), howMuchTimeYouHave, stats, isAtEndOfPoint, isServiceReceive);
     }
     
     // targetRel = x and z are in court space, but y is the actual height off the ground of the target
-    public void ChangedRacketTarget(Vector3 racketTargetRel, Stats stats, bool overrideForehand, bool overrideBackhand, bool isServiceRecieve) {
-        ChangedRacketTarget(racketTargetRel, stats, overrideForehand, overrideBackhand, false, isServiceRecieve);
+    public void ChangedRacketTarget(Vector3 racketTargetRel, Stats stats, bool overrideForehand, bool overrideBackhand, bool isServiceReceive) {
+        ChangedRacketTarget(racketTargetRel, stats, overrideForehand, overrideBackhand, false, isServiceReceive);
     }
     
     // used at the end of a point to walk over to the next serve/receive position after a short random delay

@@ -15,7 +15,7 @@ public class Stats {
 	
 	public float maxHitSpeed;  //  legal
 	public float minHitStrength;  // any less, and swing faster through ball, instead of through the ball
-	public float humanCloseToLineHandycap;
+	public float humanCloseToLineHandicap;
 
 	public float maxAngle;  //  can be anything in theory, but usually allowed to be under 90 (speed not legal vs distance from net)
 	public float extraNetClearance;

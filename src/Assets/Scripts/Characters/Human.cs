@@ -167,17 +167,17 @@ class Human : Character {
 		s.minHitStrength = Stats.MakeLevelFormula (xsMin, ysMin)(Level());
 				
 		// Since human moves first, might as well keep the forgiving handycap high
-		s.humanCloseToLineHandycap = 0.15f;
+		s.humanCloseToLineHandicap = 0.15f;
 
 		s.maxRunSpeed = 2.2f;
 		s.endurance = Mathf.Infinity;
 
 		switch (hitBoostLevel) {
 		case 1:
-			s.humanCloseToLineHandycap = 0.08f;
+			s.humanCloseToLineHandicap = 0.08f;
 			break;
 		case 2:
-			s.humanCloseToLineHandycap = 0.01f;
+			s.humanCloseToLineHandicap = 0.01f;
 			break;
 		}
 

@@ -375,12 +375,12 @@ public class TouchSwingManager : MonoBehaviour
 			strength = strength / 0.8f; // linear from 0 to 1 strength
 		else
 			strength = 1f;
-        if (stats.humanCloseToLineHandycap > 0)
+        if (stats.humanCloseToLineHandicap > 0)
         {
-			if (strength > 1 - stats.humanCloseToLineHandycap)
-				strength = 1 - stats.humanCloseToLineHandycap; // ensures it lands not too close to line, so human can see if it is good or bad
-			else if (strength < stats.humanCloseToLineHandycap)
-				strength = stats.humanCloseToLineHandycap; // ensures it lands not too close to line, so human can see if it becomes good
+			if (strength > 1 - stats.humanCloseToLineHandicap)
+				strength = 1 - stats.humanCloseToLineHandicap; // ensures it lands not too close to line, so human can see if it is good or bad
+			else if (strength < stats.humanCloseToLineHandicap)
+				strength = stats.humanCloseToLineHandicap; // ensures it lands not too close to line, so human can see if it becomes good
 
         }		
         if (isServe)

@@ -195,7 +195,7 @@ class TrigLib
         return MakeVelocityRaw2D(theta, max);
     }
 
-    private static Vector2 FindVelocity2DForNetBall(float x, float y, float distToNet, float relativetoBallNetHeight, float vMaxActual, float g)
+    private static Vector2 FindVelocity2DForNetBall(float x, float y, float distToNet, float relativeToBallNetHeight, float vMaxActual, float g)
     {
         float vMax = vMaxActual;
         float theta = (-5 * Mathf.PI) / 180;
@@ -208,7 +208,7 @@ class TrigLib
             {
                 float tryTheta = FindTheta(v, testDistToNet, y, g, false);
                 float newHeight = FindHeightAt2DX(distToNet, v, tryTheta, g);
-                if (newHeight < relativetoBallNetHeight - 2 * BallRadius) // surely ball would be clipped at 2 radii
+                if (newHeight < relativeToBallNetHeight - 2 * BallRadius) // surely ball would be clipped at 2 radii
                 {
                     vMax = v;
                     theta = tryTheta;
