@@ -168,7 +168,7 @@ public class AI {
 		AI hitter = this;
 		AI receiver = opponent;
 
-		Who servingWho = who;
+		Who hittingWho = who;
 		
 		int count = 0;
 		System.Collections.Generic.List<Hit> hits = new System.Collections.Generic.List<Hit>();
@@ -185,7 +185,7 @@ public class AI {
 			}
 			Debug.Log("time fraction is " + intercept.timeFraction);
 			
-			Who receivingWho = TennisLib.OtherWho(servingWho);
+			Who receivingWho = TennisLib.OtherWho(hittingWho);
 			
 			oldTargetRelAbs = TennisLib.SwapRelativeGlobal(intercept.position, receivingWho);
 			
@@ -196,7 +196,7 @@ public class AI {
 			hitter = (hitter == this) ? opponent : this;
 			receiver = (receiver == this) ? opponent : this;
 			
-			servingWho = receivingWho;
+			hittingWho = receivingWho;
 			expectedReceiverPosRelativeAbs = opponentFutureResponseHitRelAbs;
 			++count;
 			if (count > 20) {

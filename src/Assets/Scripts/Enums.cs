@@ -1,4 +1,4 @@
-// The game's enums and delegates, named as their callers use them.
+// The game's enums and delegates.
 
 public enum Who { Top, Bottom }
 

@@ -370,8 +370,8 @@ public class GameManager : MonoBehaviour {
 	}
 	private void OnDrawGizmosSelected() {
 		Gizmos.color = Color.red;
-		foreach (Vector3 current in this.pointsToDebug) {
-			Gizmos.DrawSphere(current, 0.5f);
+		foreach (Vector3 point in this.pointsToDebug) {
+			Gizmos.DrawSphere(point, 0.5f);
 		}
 	}
 	public void NetTap() {

@@ -84,7 +84,7 @@ public class HUDManager : MonoBehaviour {
     }
     updateNetButton();  
     updateFireballButton();      
-  } // end reset()
+  } // end ResetHUD()
   
   public void updateNetButton () {
     if (!netButtonVisible) {

@@ -182,7 +182,7 @@ public class Hit {
       return (start-z)/signedVelocity;      
     } 
     return bounce1Time + (end-z)/signedVelocity;                
-  }//end timeTillBallAtRelativeZ
+  }//end TimeTillBallAtRelativeZ
 
   public float WhenCrossesNet () {
     return TimeTillBallAtRelativeZ(0);

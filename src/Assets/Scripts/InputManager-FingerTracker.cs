@@ -113,15 +113,15 @@ public class FingerTracker {
 	
 	public float totalDeltaTimeSinceIndex (int index) {
 		int numUpdates = numUpdatesSinceIndexInclusive (index);
-		float time = 0f;
+		float deltaTimeSum = 0f;
 		for (int k = 1; k < numUpdates; k++) {
 			int usedIndex = index + k;
 			if (usedIndex >= maxHistories) {
 				usedIndex -= maxHistories;
 			}
-			time += historyDeltaTimes[usedIndex];
+			deltaTimeSum += historyDeltaTimes[usedIndex];
 		}
-		return time;
+		return deltaTimeSum;
 	}
 	
 	public int numUpdatesSinceIndexInclusive (int index) {

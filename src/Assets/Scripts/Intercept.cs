@@ -119,7 +119,7 @@ public class Intercept {
 		float testTime = 0;
 		float playerDist;
 		float fractionOfAvailableTimeThatIsNeeded;
-		bool needsBalancedTime = false;
+		bool canReach = false;
 
 		while (preferToHitAfterBounce ? (startZ < endZ) : (startZ > endZ)) {
 			testTime = incomingHit.TimeTillBallAtRelativeZ(startZ);
@@ -127,7 +127,7 @@ public class Intercept {
 			playerDist = chosenIntercept.PlayerDistance(testTime);
 			fractionOfAvailableTimeThatIsNeeded = chosenIntercept.FractionOfAvailableTimeThatIsNeeded(playerDist, incomingHit.isServe);
 			if (fractionOfAvailableTimeThatIsNeeded < 1) {  //  player has time to get there.
-				needsBalancedTime = true;
+				canReach = true;
 				break;
 			}
 			if (preferToHitAfterBounce) {
@@ -136,7 +136,7 @@ public class Intercept {
 				startZ -= 0.2f;
 			}
 		}
-		if (needsBalancedTime) {
+		if (canReach) {
 			chosenIntercept.ballTime = testTime;
 			
 		} else if (preferToHitAfterBounce) {
@@ -157,18 +157,18 @@ public class Intercept {
 		float timeWhenAtPlayerZ = incomingHit.TimeTillBallAtRelativeZ(relZ);
 		float chosenTime;
 		
-		float firstBouncePlayerZ = incomingHit.PosRelReceiverAtTime(firstBounceTime).z;
+		float firstBounceZ = incomingHit.PosRelReceiverAtTime(firstBounceTime).z;
 		float comfortableRunningDistance = 1.75f;
-		float peopleDistance = Mathf.Abs(firstBouncePlayerZ - relZ);
+		float bounceToPlayerDistance = Mathf.Abs(firstBounceZ - relZ);
 		
 		Intercept defaultIntercept = intercepts[(int)IT.Bounce1];
 		
 		chosenTime = defaultIntercept.ballTime * 1.2f;
 		if (timeWhenAtPlayerZ > firstBounceTime && timeWhenAtPlayerZ < secondBounceTime) {
-			if (peopleDistance >= comfortableRunningDistance) {
+			if (bounceToPlayerDistance >= comfortableRunningDistance) {
 				chosenTime = timeWhenAtPlayerZ;
 			} else {
-				float newTargetZ = Mathf.Max(relZ - (comfortableRunningDistance - peopleDistance), TennisLib.furthestBackForHumanThatIsComfortable);
+				float newTargetZ = Mathf.Max(relZ - (comfortableRunningDistance - bounceToPlayerDistance), TennisLib.furthestBackForHumanThatIsComfortable);
 				chosenTime = incomingHit.TimeTillBallAtRelativeZ(newTargetZ);
 			}
 		}

@@ -28,7 +28,7 @@ public class MoneyManager : MonoBehaviour {
         SpawnMoney();
       }
     }
-  }//end Loop
+  }//end BackgroundLoop
   
   private bool ShouldSpawnMoneyAlsoUnspawn() { 
   
@@ -92,7 +92,7 @@ public class MoneyManager : MonoBehaviour {
     int paidCurrencyBalance = perceivedCurrencyBalance - floatingCurrencyBalance;
          
     return spawnCoinFlip(paidCurrencyBalance,floatingCurrencyBalance);    
-  }//end ShouldSpawnMoney
+  }//end ShouldSpawnMoneyAlsoUnspawn
   
   private void setCoinFlipRateParameters () {
     startRate = 0; // in 1/x cance to appear within a second when prompted

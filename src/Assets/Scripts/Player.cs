@@ -182,11 +182,11 @@ public class Player : MonoBehaviour
 			return;
 		}
     	
-    	float ct = ball.TimeWillReachNearPosition(racketTargetAbs); //time for ball to reach racket area
+    	float timeToRacket = ball.TimeWillReachNearPosition(racketTargetAbs); //time for ball to reach racket area
 		if (swingState == SwingState.Wait) {
-    		if (ball.IsMovingTowards(this.transform) && ct <= BackT && ball.BounceCount()<2) {
+    		if (ball.IsMovingTowards(this.transform) && timeToRacket <= BackT && ball.BounceCount()<2) {
 				swingState = SwingState.Back;
-				swingBackTween = HOTween.To(this, ct*.65f, new TweenParms().Prop("swingThroughAngle", BackA).Ease(EaseType.EaseInOutQuad));
+				swingBackTween = HOTween.To(this, timeToRacket*.65f, new TweenParms().Prop("swingThroughAngle", BackA).Ease(EaseType.EaseInOutQuad));
 			}
 		}
 		else if (swingState == SwingState.Back) {
@@ -194,7 +194,7 @@ public class Player : MonoBehaviour
             // racket is in back swing position. wait until the ball is within range
             // make sure that the ball is actually travelling in this direction
             // if it is, swing when its within swing range
-    		if (ball.IsMovingTowards(this.transform) && ct <= SwingT) {
+    		if (ball.IsMovingTowards(this.transform) && timeToRacket <= SwingT) {
     			// swing!
     			swingState = SwingState.Swing;
     			
@@ -205,7 +205,7 @@ public class Player : MonoBehaviour
     				swingHitTween.Kill();
     			} 
     			
-    			Tweener forwardTween = HOTween.To(this, ct*2 , new TweenParms().Prop("swingThroughAngle", ThruA).Ease(EaseType.EaseInOutQuad));
+    			Tweener forwardTween = HOTween.To(this, timeToRacket*2 , new TweenParms().Prop("swingThroughAngle", ThruA).Ease(EaseType.EaseInOutQuad));
 				Tweener backTween = HOTween.To(this, 0.7f, new TweenParms().Prop("swingThroughAngle", WaitA).Ease(EaseType.EaseInOutQuad));
 		      	swingHitTween = new Sequence(new SequenceParms());
 		      	swingHitTween.Append(forwardTween);
@@ -226,7 +226,7 @@ public class Player : MonoBehaviour
             
         }
         else if (swingState == SwingState.Thru) {
-    		if (ct > ThruT) {
+    		if (timeToRacket > ThruT) {
     			//follow through was successful. go back to wait for next stroke
     			swingState = SwingState.Wait;
     		}
@@ -264,25 +264,25 @@ public class Player : MonoBehaviour
 
         float t = time;
         bool tight = false;
-        bool greatjob = false;
+        bool mustHurry = false;
 
         float tightFactor = 1f;
-        float greatJobFactor = 0.8f;
+        float spareTimeFactor = 0.8f;
         if (stats.isHuman && Bridge.HumanRunBoostLevel() > 0) {
             tightFactor = 0.9f;
         }
 
         if (playerController.ai.LastChosenIntercept() != null) {
-            if (howMuchTimeYouHave * greatJobFactor > time) {
-                t = tightFactor * howMuchTimeYouHave * greatJobFactor;
+            if (howMuchTimeYouHave * spareTimeFactor > time) {
+                t = tightFactor * howMuchTimeYouHave * spareTimeFactor;
             }
             else if (howMuchTimeYouHave > time) {
                 tight = true;
             }
             else {
-                greatjob = true;
+                mustHurry = true;
             }
-            if (greatjob && who == Who.Bottom) {
+            if (mustHurry && who == Who.Bottom) {
                 TennisLib.CameraScript().playerIsInBigHurry = true;
                 TennisLib.CameraScript().panRight = transform.position.x < targetAbs.x;
             }
@@ -292,7 +292,7 @@ public class Player : MonoBehaviour
             moveTween.Kill();
             moveTween = null;
         }
-        if (greatjob) {
+        if (mustHurry) {
             moveTween = HOTween.To(transform, t, new TweenParms().Prop("position", targetAbs).Ease(EaseType.EaseOutQuad));
         }
         else if (tight) {

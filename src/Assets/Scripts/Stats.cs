@@ -85,8 +85,8 @@ public class Stats {
 		
 		preventAceThisPoint = false;
 		
-		int numFirstShotStrategies = Mathf.Min(level + 5, 40);
-		motivation = new MaybeLoseAfterNRally(numFirstShotStrategies);
+		int winAttemptsAllowed = Mathf.Min(level + 5, 40);
+		motivation = new MaybeLoseAfterNRally(winAttemptsAllowed);
 		firstShotStrategy = null;
 		winningShotStrategies = new List<ShotStrategy>();
 		if (level >= 5) {
@@ -249,9 +249,9 @@ public class Stats {
 		return delegate(int level) {
 			int i;
 			int lowerLevel = 1;
-			float lowerTopSpeed = 0;
+			float lowerVal = 0;
 			int upperLevel = 0;
-			float upperTopSpeed = 0;
+			float upperVal = 0;
 
 			for (i = 0; i < cannedLevels.Length; i++) {
 				int l = cannedLevels[i];
@@ -260,14 +260,14 @@ public class Stats {
 				} else if (l > level || i == cannedLevels.Length - 1) {
 					if (i == 0) { i = 1; }
 					lowerLevel = cannedLevels[i-1];
-					lowerTopSpeed = cannedVals[i-1];
+					lowerVal = cannedVals[i-1];
 					upperLevel = cannedLevels[i];
-					upperTopSpeed = cannedVals[i];
+					upperVal = cannedVals[i];
 					break;
 				}
 			}
-			float slope = (lowerTopSpeed - upperTopSpeed) / (lowerLevel - upperLevel);
-			return (slope * level) + (lowerTopSpeed - (slope * lowerLevel));
+			float slope = (lowerVal - upperVal) / (lowerLevel - upperLevel);
+			return (slope * level) + (lowerVal - (slope * lowerLevel));
 		};
 	}	
 }

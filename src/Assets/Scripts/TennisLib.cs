@@ -326,9 +326,9 @@ class TennisLib
 	}
 	
 	public static bool IsInNoMansLand (float relZPos) {
-		float top = -1* ((serviceLineDepth + (0.9f * (courtDepth - serviceLineDepth))));
-		float bot = -1 * ((0.3f * serviceLineDepth));
-		return (relZPos > top && relZPos < bot);
+		float backLimit = -1* ((serviceLineDepth + (0.9f * (courtDepth - serviceLineDepth))));
+		float frontLimit = -1 * ((0.3f * serviceLineDepth));
+		return (relZPos > backLimit && relZPos < frontLimit);
 	}
 	
 	public static bool Flip (float p) {

@@ -148,9 +148,9 @@ class Human : Character {
 		int hitBoostLevel = Bridge.HumanHitBoostLevel ();
 		int effectiveLevel = Level ();
 		if (hitBoostLevel >= 1) {
-			int artLevel = 30;
-			if (effectiveLevel < artLevel) {
-				effectiveLevel = artLevel;
+			int boostedMinLevel = 30;
+			if (effectiveLevel < boostedMinLevel) {
+				effectiveLevel = boostedMinLevel;
 			}
 		}
 		

@@ -346,9 +346,9 @@ public class Ball : MonoBehaviour {
 				if (bounceCount == 1)
 				{
 					Game g = gm.GetGame();
-					bool perfectAIServes = g.botPC.ai.character.Level() != 1;
+					bool judgeServiceBox = g.botPC.ai.character.Level() != 1;
 					
-					Ruling r = TennisLib.MakeRuling(transform.position, h.byWho, perfectAIServes ? h.isServe : false,  g.IsDeuceServingSide());
+					Ruling r = TennisLib.MakeRuling(transform.position, h.byWho, judgeServiceBox ? h.isServe : false,  g.IsDeuceServingSide());
 					
 					if (r == Ruling.Out)
 					{

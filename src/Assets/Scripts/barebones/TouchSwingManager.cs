@@ -167,8 +167,8 @@ public class TouchSwingManager : MonoBehaviour
 
     public Vector2 WorldPointToScreenPoint(Vector3 worldPoint)
     {
-        Vector3 viewportPoint = cam.WorldToScreenPoint(worldPoint);
-        return new Vector2(viewportPoint.x, viewportPoint.y);
+        Vector3 screenPoint = cam.WorldToScreenPoint(worldPoint);
+        return new Vector2(screenPoint.x, screenPoint.y);
     }
 
     
@@ -395,14 +395,14 @@ public class TouchSwingManager : MonoBehaviour
         aimPoint = nearAimPoint + strength * (farAimPoint - nearAimPoint);
 
         // some aim points are too far away which causes ball's flight path to be far too high
-        Vector2 pointOnBottomOfBall = new Vector2(aimPoint.x - ballTransform.position.x, aimPoint.z - ballTransform.position.z);
-        float ballMov = pointOnBottomOfBall.magnitude;
-        if (ballMov > 30)
+        Vector2 ballToAim = new Vector2(aimPoint.x - ballTransform.position.x, aimPoint.z - ballTransform.position.z);
+        float aimDistance = ballToAim.magnitude;
+        if (aimDistance > 30)
         {
-            pointOnBottomOfBall.Normalize();
-            pointOnBottomOfBall *= 30;
-            aimPoint.x = ballTransform.position.x + pointOnBottomOfBall.x;
-            aimPoint.z = ballTransform.position.z + pointOnBottomOfBall.y;
+            ballToAim.Normalize();
+            ballToAim *= 30;
+            aimPoint.x = ballTransform.position.x + ballToAim.x;
+            aimPoint.z = ballTransform.position.z + ballToAim.y;
         }
         Vector3 startPoint = new Vector3(ballTransform.position.x, 0.0f, ballTransform.position.z);
         Debug.DrawLine(startPoint, aimPoint, Color.yellow, 1.5f, false);

@@ -128,21 +128,21 @@ class TrigLib
         float maxSpeed = 0.9f * FindVMaxForThetaFinder(x, y, g);
         if (maxSpeed > vMaxActual)
         maxSpeed = vMaxActual;
-        float min = 0;
-        float max = 0;
+        float minSpeed = 0;
+        float trialSpeed = 0;
         float theta = 0;
 
         // bisect way to find a height within about 0.1 meters for the first pass, then use that velocity; could be more exact
         float heightAtNet = 0;
         Boolean continueBisecting = true;
-        int prevent = 0;
+        int iterations = 0;
         float forgivenessHeightInMeters = 0.3f; // more of a velocity requirement, but this dampens landing positions that are not as far away
         while (continueBisecting)
         {
-            max = (maxSpeed + min) / 2;
+            trialSpeed = (maxSpeed + minSpeed) / 2;
 
-            theta = FindTheta(max, x, y, g, false); // to find theta here, after figuring out velocity, came out about right
-            heightAtNet = FindHeightAt2DX(distToNet, max, theta, g);
+            theta = FindTheta(trialSpeed, x, y, g, false); // to find theta here, after figuring out velocity, came out about right
+            heightAtNet = FindHeightAt2DX(distToNet, trialSpeed, theta, g);
             // height may just be really high in some cases
             float diffHeightFromBallSpeedAndNetHeight = heightAtNet - relativeToBallNetHeight;
             if (theta == 0) // try a higher speed
@@ -152,7 +152,7 @@ class TrigLib
                     if (!isVMaxSoftLimit) // apparently we are doing projectile motion again; oops
                     {
                         theta = defaultTheta;
-                        max = maxSpeed;     
+                        trialSpeed = maxSpeed;     
                         continueBisecting = false;
                     }
                     else {
@@ -160,29 +160,29 @@ class TrigLib
                     }
                 }
                 else
-                    min = max;
+                    minSpeed = trialSpeed;
             }
             else if (diffHeightFromBallSpeedAndNetHeight <= 0) // try a faster speed
             {
-                maxSpeed = max;
+                maxSpeed = trialSpeed;
             }
             else if (diffHeightFromBallSpeedAndNetHeight > forgivenessHeightInMeters) // try a harder angle at greater speed
             {
-                min = max;
+                minSpeed = trialSpeed;
 
                 // sometimes we need 2 exponents; this situation is where the velocity is an initial guess of a wide angle, but we need a straight shot
-                float exp = maxSpeed / (maxSpeed - min);
+                float exp = maxSpeed / (maxSpeed - minSpeed);
                 if(exp > 50)
                     forgivenessHeightInMeters += 0.5f;
             }
-            else if (max > vMaxActual)
+            else if (trialSpeed > vMaxActual)
             {
                 forgivenessHeightInMeters += 0.5f;  // gradually allowing the ball to hit short when we need to make a high lob
-                min = 0;
+                minSpeed = 0;
             }
             else
                 continueBisecting = false; // got it
-            if (prevent++ >= 20) {
+            if (iterations++ >= 20) {
 				break;
 			}
 
@@ -190,9 +190,9 @@ class TrigLib
 
         if(continueBisecting) {
             theta = 15 * Mathf.PI / 180;
-            max = vMaxActual * 0.6f;
+            trialSpeed = vMaxActual * 0.6f;
         }
-        return MakeVelocityRaw2D(theta, max);
+        return MakeVelocityRaw2D(theta, trialSpeed);
     }
 
     private static Vector2 FindVelocity2DForNetBall(float x, float y, float distToNet, float relativeToBallNetHeight, float vMaxActual, float g)

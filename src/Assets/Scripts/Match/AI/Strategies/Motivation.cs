@@ -35,8 +35,7 @@ public class Motivation
 	protected ShotStrategy ChooseLosingShotStrategy(Stats stats)
 	{
 		lastWinningShotStrategy = null;
-		List<ShotStrategy> strats = stats.losingShotStrategies;
-		return strats[Random.Range(0, stats.losingShotStrategies.Count)];
+		return stats.losingShotStrategies[Random.Range(0, stats.losingShotStrategies.Count)];
 	}
 }
 
@@ -46,17 +45,17 @@ internal class MaybeLoseAfterNRally : Motivation
 {
 	
 	private int winAttemptsAllowed;
-	private int i;
+	private int shotsChosen;
 	public MaybeLoseAfterNRally (int n)
 	{
 		winAttemptsAllowed = n;
-		i = 0;
+		shotsChosen = 0;
 	}
 
 	public override ShotStrategy ChooseShotStrategy(Stats stats)
 	{
-		i++;
-		if (i > winAttemptsAllowed && Random.Range(0, 2) != 0)
+		shotsChosen++;
+		if (shotsChosen > winAttemptsAllowed && Random.Range(0, 2) != 0)
 			return ChooseLosingShotStrategy(stats);
 			
 		return ChooseWinningShotStrategy(stats);
@@ -65,6 +64,6 @@ internal class MaybeLoseAfterNRally : Motivation
 	public override void PointIsOver() 
 	{
 		base.PointIsOver();
-		i = 0;
+		shotsChosen = 0;
 	}
 }

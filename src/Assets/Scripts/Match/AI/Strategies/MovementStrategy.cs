@@ -61,14 +61,14 @@ internal class MoveBackTowardCenterButKeepZWithCheatingMaybe : MovementStrategy
 					positionCheatVariation = "a";
 			}
 			
-			float chanceOfCheating_a = (positionCheatVariation == "a") ? .25f :  .4f;
+			float chanceOfCheating = (positionCheatVariation == "a") ? .25f :  .4f;
 			if (opponentLevelDifference == 0)
-				chanceOfCheating_a = (positionCheatVariation == "a") ? .5f : .6f;
+				chanceOfCheating = (positionCheatVariation == "a") ? .5f : .6f;
 			else if (opponentLevelDifference < 0)
-				chanceOfCheating_a = (positionCheatVariation == "a") ? .75f :  .85f;
+				chanceOfCheating = (positionCheatVariation == "a") ? .75f :  .85f;
 
 			
-			if (TennisLib.Flip(chanceOfCheating_a))
+			if (TennisLib.Flip(chanceOfCheating))
 			{
 				return new Vector3(TennisLib.SwapRelativeGlobal(opponentFutureResponseHit.TargetAbs(), opponentFutureResponseHit.toWho).x/2, 0, z);
 			}

@@ -61,7 +61,7 @@ internal class Serve : ShotStrategy
 {
 	public override Shot GenerateShot(Stats stats, PlayerController otherPC)
 	{
-		bool serveWide = TennisLib.GameManager().GetGame().IsDeuceServingSide();
-		return new Shot(serveWide ? CourtX.ServeLeft : CourtX.ServeRight, CourtDepth.Serve, ShotType.Regular);
+		bool fromDeuceSide = TennisLib.GameManager().GetGame().IsDeuceServingSide();
+		return new Shot(fromDeuceSide ? CourtX.ServeLeft : CourtX.ServeRight, CourtDepth.Serve, ShotType.Regular);
 	}
 }
